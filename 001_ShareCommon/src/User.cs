@@ -1,5 +1,5 @@
 using System;
-using ShareCommon3;
+using Share;
 
 namespace ShareCommon
 {

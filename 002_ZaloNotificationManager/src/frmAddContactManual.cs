@@ -1,4 +1,4 @@
-using ShareCommon.DB.DataProvider;
+using Share;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -5,6 +5,6 @@ namespace Share
     /// </summary>
     public class ZaloProfile : ZaloRequestResult
     {
-        public ZaloProfileData data { get; set; }
+        public OaInfoData data { get; set; }
     }
 }

@@ -284,10 +284,10 @@ namespace ZaloNotificationManager.SendMessager
                         {
                             Account.AccessToken = refreshTokenResult.access_token;
                             Account.RefreshToken = refreshTokenResult.refresh_token;
-                            Account.AccessTokenExpiredTime = DateTime.Now.AddSeconds(refreshTokenResult.expires_in).ToUnixTimestamp();
+                            Account.AccessTokenExpiredTime = DateTime.Now.AddSeconds(refreshTokenResult.expires_in).DateTimeToUnixTimestamp();
                             // The refresh token expiry is not read from the response. It is set to
                             // 90 days from now.
-                            Account.RefreshTokenExpiredTime = DateTime.Now.AddDays(90).ToUnixTimestamp();
+                            Account.RefreshTokenExpiredTime = DateTime.Now.AddDays(90).DateTimeToUnixTimestamp();
                             // The new tokens are saved to the account store at once so they
                             // survive a restart.
                             MainForm.Instance.ZaloAccountDataProvider.Update(Account);
@@ -385,12 +385,12 @@ namespace ZaloNotificationManager.SendMessager
                         // The token is refreshed early once either the access token or the refresh
                         // token is within 10 minutes of its stored expiry. Both are compared as
                         // Unix timestamps.
-                        if (Account.AccessTokenExpiredTime < DateTime.Now.AddMinutes(10).ToUnixTimestamp())
+                        if (Account.AccessTokenExpiredTime < DateTime.Now.AddMinutes(10).DateTimeToUnixTimestamp())
                         {
                             RefreshToken(3);
                             return;
                         }
-                        if (Account.RefreshTokenExpiredTime < DateTime.Now.AddMinutes(10).ToUnixTimestamp())
+                        if (Account.RefreshTokenExpiredTime < DateTime.Now.AddMinutes(10).DateTimeToUnixTimestamp())
                         {
                             RefreshToken(3);
                             return;

@@ -102,6 +102,8 @@ namespace DataAccess.LitedbDataProviders
                     // the query stays null and Query.All() is used below.
                     query = list[0];
                 }
+                // The number of matches before paging, read back by callers after Filter.
+                filter.TotalRows = query != null ? _collection.Count(query) : _collection.Count();
                 int skip = 0;
                 int limit = 0;
                 // PageIndex counts from 1. With PageSize 20 and PageIndex 3, skip is 40 and limit

@@ -12,7 +12,7 @@ namespace DataAccess.LitedbDataProviders
     /// Stores contact groups in LiteDB. Filter adds a HistoryStatus summary built from the send
     /// runs that point at each group.
     /// </summary>
-    public class ZaloContactGroupLitedbDataProvider : BaseDataProvidercs<ZaloContactGroup>, IZaloContactGroupDataProvider
+    public partial class ZaloContactGroupLitedbDataProvider : BaseDataProvidercs<ZaloContactGroup>, IZaloContactGroupDataProvider
     {
         public override string CollectionName => CollectionNames.ZaloContactGroup;
 
@@ -27,11 +27,6 @@ namespace DataAccess.LitedbDataProviders
             {
                 throw;
             }
-        }
-
-        public void DeleteMany(IEnumerable<ZaloContactGroup> Ids)
-        {
-            throw new System.NotImplementedException();
         }
 
         /// <summary>
@@ -153,11 +148,6 @@ namespace DataAccess.LitedbDataProviders
             {
                 throw;
             }
-        }
-
-        public IEnumerable<ZaloContactGroup> GetAll()
-        {
-            throw new System.NotImplementedException();
         }
 
         public IEnumerable<ZaloContactGroup> GetByGroupIds(List<string> groupIds)

@@ -110,7 +110,7 @@ namespace DataAccess.LitedbDataProviders
                 if (filter.PhoneNumbers != null && filter.PhoneNumbers.Any())
                 {
                     var phones = filter.PhoneNumbers.Select(obj => new BsonValue(obj)).ToArray();
-                    var condition = Query.In("PhoneNumbers", new BsonArray(phones));
+                    var condition = Query.In("PhoneNumber", new BsonArray(phones));
                     conditions.Add(condition);
                 }
 

@@ -11,6 +11,8 @@ namespace Top.Facebook.Data.Base
     /// </summary>
     public class BaseDataProvidercs<T>
     {
+        public virtual string CollectionName { get; }
+
         public LiteDatabase GetDatabase()
         {
             // Opened on first use only; later calls reuse the open file.
