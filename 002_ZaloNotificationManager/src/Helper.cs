@@ -36,7 +36,7 @@ namespace ZaloNotificationManager
         {
             try
             {
-                using (var response = WebRequest.Create("http://www.google.com").GetResponse())
+                using (var response = WebRequest.Create(Config.TimeUrl).GetResponse())
                     return DateTime.ParseExact(response.Headers["date"],
                         "ddd, dd MMM yyyy HH:mm:ss 'GMT'",
                         CultureInfo.InvariantCulture.DateTimeFormat,
@@ -140,7 +140,7 @@ namespace ZaloNotificationManager
                 {
                     { "access_token", zaloAccount.AccessToken }
                 };
-                ZaloTemplateResult zaloTemplateResult = JsonConvert.DeserializeObject<ZaloTemplateResult>(GetFromUrl("https://business.openapi.zalo.me", "template/all", string.Join("&", param), headers));
+                ZaloTemplateResult zaloTemplateResult = JsonConvert.DeserializeObject<ZaloTemplateResult>(GetFromUrl(Config.BusinessOpenApiUrl, "template/all", string.Join("&", param), headers));
                 if (zaloTemplateResult != null && zaloTemplateResult.error == 0 && zaloTemplateResult.data != null)
                 {
                     var result = zaloTemplateResult.data;
@@ -257,7 +257,7 @@ namespace ZaloNotificationManager
                 {
                     UseCookies = false
                 });
-                client.BaseAddress = new Uri("https://openapi.zalo.me");
+                client.BaseAddress = new Uri(Config.OpenApiUrl);
                 string requestUri = "/v2.0/oa/getoa";
                 client.DefaultRequestHeaders.Add("access_token", zaloAccount.AccessToken);
                 string stringAsync = ML.Common.std.ToStr(client.GetAsync(requestUri).Result.Content.ReadAsStringAsync().Result, "");
@@ -285,7 +285,7 @@ namespace ZaloNotificationManager
                     UseCookies = false
                 };
                 HttpClient httpClient = new HttpClient(httpClientHandler);
-                httpClient.BaseAddress = new Uri("https://oauth.zaloapp.com");
+                httpClient.BaseAddress = new Uri(Config.oauthUrl);
                 string requestUri = "/v4/oa/access_token";
                 httpClient.DefaultRequestHeaders.Add("secret_key", secretKey);
                 // Values are concatenated into the form body as given, so code, appId and
@@ -328,7 +328,7 @@ namespace ZaloNotificationManager
                 {
                     { "access_token", zaloAccount.AccessToken }
                 };
-                ZaloTemplateInfoResult zaloTemplateInfoResult = JsonConvert.DeserializeObject<ZaloTemplateInfoResult>(GetFromUrl("https://business.openapi.zalo.me", "template/info/v2", string.Join("&", param), headers));
+                ZaloTemplateInfoResult zaloTemplateInfoResult = JsonConvert.DeserializeObject<ZaloTemplateInfoResult>(GetFromUrl(Config.BusinessOpenApiUrl, "template/info/v2", string.Join("&", param), headers));
                 if (zaloTemplateInfoResult != null && zaloTemplateInfoResult.error == 0 && zaloTemplateInfoResult.data != null)
                 {
                     return zaloTemplateInfoResult.data;
@@ -358,7 +358,7 @@ namespace ZaloNotificationManager
                 {
                     { "access_token", zaloAccount.AccessToken }
                 };
-                ZaloTemplateSampleDataResult zaloTemplateSampleDataResult = JsonConvert.DeserializeObject<ZaloTemplateSampleDataResult>(GetFromUrl("https://business.openapi.zalo.me", "template/sample-data", string.Join("&", param), headers));
+                ZaloTemplateSampleDataResult zaloTemplateSampleDataResult = JsonConvert.DeserializeObject<ZaloTemplateSampleDataResult>(GetFromUrl(Config.BusinessOpenApiUrl, "template/sample-data", string.Join("&", param), headers));
                 if (zaloTemplateSampleDataResult != null && zaloTemplateSampleDataResult.error == 0 && zaloTemplateSampleDataResult.data != null)
                 {
                     return zaloTemplateSampleDataResult.data;

@@ -1,3 +1,5 @@
+using System.Configuration;
+
 namespace Share
 {
     /// <summary>
@@ -26,16 +28,21 @@ namespace Share
         /// </summary>
         public const string Zalo_SendMessage_Url = "message/template";
 
-        public const string OpenApiUrl = "https://openapi.zalo.me";
+        public static readonly string OpenApiUrl = AppSetting("OpenApiUrl", "https://openapi.zalo.me");
         
         //https://docs.zalo.me/docs/official-account/message/template-message
-        public const string BusinessOpenApiUrl = "https://business.openapi.zalo.me";
+        public static readonly string BusinessOpenApiUrl = AppSetting("BusinessOpenApiUrl", "https://business.openapi.zalo.me");
 
         /// <summary>
         /// Local helper service address on a fixed port.
         /// </summary>
         public const string ApiUrl = "http://127.0.0.1:5849";
-        public const string oauthUrl = "https://oauth.zaloapp.com";
+        public static readonly string oauthUrl = AppSetting("oauthUrl", "https://oauth.zaloapp.com");
+
+        /// <summary>
+        /// Address whose Date header gives the time on the internet.
+        /// </summary>
+        public static readonly string TimeUrl = AppSetting("TimeUrl", "http://www.google.com");
         /// <summary>
         /// Token refresh path, used with oauthUrl.
         /// </summary>
@@ -46,5 +53,10 @@ namespace Share
         /// Params. Values are not escaped.
         /// </summary>
         public const string DataFormat = "<var><name>{0}</name><value>{1}</value></var>";
+
+        /// <summary>
+        /// The program's appSettings value under key, or defaultValue when it has none.
+        /// </summary>
+        public static string AppSetting(string key, string defaultValue) => ConfigurationManager.AppSettings[key] ?? defaultValue;
     }
 }

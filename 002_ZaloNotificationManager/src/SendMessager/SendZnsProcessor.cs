@@ -122,7 +122,7 @@ namespace ZaloNotificationManager.SendMessager
                     { "access_token", zaloAccount.AccessToken }
                 };
                 // The token is sent both in the query string and as an access_token header.
-                string result = GetFromUrl("https://business.openapi.zalo.me", "template/info/v2", string.Join("&", param), headers);
+                string result = GetFromUrl(Config.BusinessOpenApiUrl, "template/info/v2", string.Join("&", param), headers);
                 ZaloTemplateInfoResult templateInfoResult = JsonConvert.DeserializeObject<ZaloTemplateInfoResult>(result);
                 if (templateInfoResult != null && templateInfoResult.error == 0 && templateInfoResult.data != null)
                 {
@@ -153,7 +153,7 @@ namespace ZaloNotificationManager.SendMessager
                 {
                     { "access_token", zaloAccount.AccessToken }
                 };
-                string result = GetFromUrl("https://business.openapi.zalo.me", "template/sample-data", string.Join("&", param), headers);
+                string result = GetFromUrl(Config.BusinessOpenApiUrl, "template/sample-data", string.Join("&", param), headers);
                 ZaloTemplateSampleDataResult sampleData = JsonConvert.DeserializeObject<ZaloTemplateSampleDataResult>(result);
                 if (sampleData != null && sampleData.error == 0 && sampleData.data != null)
                 {
@@ -199,7 +199,7 @@ namespace ZaloNotificationManager.SendMessager
                     {
                         { "access_token", zaloAccount.AccessToken }
                     };
-                    string result = GetFromUrl("https://business.openapi.zalo.me", "template/all", string.Join("&", param), headers);
+                    string result = GetFromUrl(Config.BusinessOpenApiUrl, "template/all", string.Join("&", param), headers);
                     ZaloTemplateResult templateResult = JsonConvert.DeserializeObject<ZaloTemplateResult>(result);
                     if (templateResult != null && templateResult.error == 0 && templateResult.data != null)
                     {
@@ -267,7 +267,7 @@ namespace ZaloNotificationManager.SendMessager
             {
                 MainForm.Instance.Log(string.Format("{0} làm mới token", Account));
                 HttpClient client = new HttpClient(new HttpClientHandler() { UseCookies = false });
-                client.BaseAddress = new Uri("https://oauth.zaloapp.com");
+                client.BaseAddress = new Uri(Config.oauthUrl);
                 string path = "/v4/oa/access_token";
                 client.DefaultRequestHeaders.Add("secret_key", Account.SecretKey);
 
@@ -372,7 +372,7 @@ namespace ZaloNotificationManager.SendMessager
                 {
                     MainForm.Instance.Log(Account.AccountName + " kiểm tra token");
                     HttpClient client = new HttpClient(new HttpClientHandler() { UseCookies = false });
-                    client.BaseAddress = new Uri("https://openapi.zalo.me");
+                    client.BaseAddress = new Uri(Config.OpenApiUrl);
                     string path = "/v2.0/oa/getoa";
                     client.DefaultRequestHeaders.Add("access_token", Account.AccessToken);
 
@@ -526,7 +526,7 @@ namespace ZaloNotificationManager.SendMessager
             try
             {
                 HttpClient client = new HttpClient(new HttpClientHandler() { UseCookies = false });
-                client.BaseAddress = new Uri("https://openapi.zalo.me");
+                client.BaseAddress = new Uri(Config.OpenApiUrl);
                 string path = "/v2.0/oa/getoa";
                 client.DefaultRequestHeaders.Add("access_token", Account.AccessToken);
 
@@ -614,7 +614,7 @@ namespace ZaloNotificationManager.SendMessager
                                     // An empty or failed HTTP reply deserializes to null and is
                                     // handled in the first branch. A thrown exception comes back
                                     // as error -1 and is handled in the second.
-                                    ZaloSendMessageResult result = JsonConvert.DeserializeObject<ZaloSendMessageResult>(PostToUrl("https://business.openapi.zalo.me", "message/template?access_token=" + zaloAccount.AccessToken, postData, headers));
+                                    ZaloSendMessageResult result = JsonConvert.DeserializeObject<ZaloSendMessageResult>(PostToUrl(Config.BusinessOpenApiUrl, "message/template?access_token=" + zaloAccount.AccessToken, postData, headers));
                                     if (result == null)
                                     {
                                         detail.SendStatus = "Gửi lỗi";

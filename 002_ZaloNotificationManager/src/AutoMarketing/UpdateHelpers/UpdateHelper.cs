@@ -15,7 +15,7 @@ namespace AutoMarketing.UpdateHelpers
         /// </summary>
         public static string CurrentVersion => AutoUpdater.updateInfoArgs != null ? AutoUpdater.updateInfoArgs.CurrentVersion : string.Empty;
         public static bool IsUpdateAvailable => AutoUpdater.updateInfoArgs != null && AutoUpdater.updateInfoArgs.IsUpdateAvailable;
-        public static string UpdateLink => "https://updates.example/zns/update/update.xml";
+        public static string UpdateLink => Share.Config.AppSetting("UpdateLink", "https://updates.example/zns/update/update.xml");
         private DispatcherTimer updaterTimer;
 
 

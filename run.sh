@@ -1,0 +1,30 @@
+#!/bin/sh
+# Builds and starts the program under Mono, pointed at the Zalo API stand-in (stubs/ZaloApi) on
+# this machine, which it starts too. On a machine with no screen it uses a virtual one (Xvfb).
+set -e
+cd "$(dirname "$0")"
+sh tests/install.sh
+dotnet build 002_ZaloNotificationManager -c Release -v q -nologo
+out=002_ZaloNotificationManager/bin/Release/net48
+port=${ZALO_API_PORT:-5851}
+url=http://127.0.0.1:$port
+cat > "$out/ZaloApi.local.config" <<CONFIG
+<appSettings>
+  <add key="OpenApiUrl" value="$url" />
+  <add key="oauthUrl" value="$url" />
+  <add key="BusinessOpenApiUrl" value="$url" />
+  <add key="UpdateLink" value="$url/update.xml" />
+  <add key="TimeUrl" value="$url/" />
+</appSettings>
+CONFIG
+[ -f "$out/datadb.db" ] || cp examples/datadb.db "$out/datadb.db"
+python3 stubs/ZaloApi/zalo_api.py "$port" &
+stub=$!
+if [ -z "$DISPLAY" ]; then
+    Xvfb :98 -screen 0 1280x1024x24 > /dev/null 2>&1 &
+    xvfb=$!
+    export DISPLAY=:98
+fi
+trap 'kill $stub ${xvfb:-} 2> /dev/null || true' EXIT
+sleep 1
+cd "$out" && mono ZaloNotificationManager.exe
