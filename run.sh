@@ -4,7 +4,7 @@
 set -e
 cd "$(dirname "$0")"
 sh tests/install.sh
-dotnet build 002_ZaloNotificationManager -c Release -v q -nologo
+dotnet build 002_ZaloNotificationManager -c Release -v q -nologo -clp:ErrorsOnly
 out=002_ZaloNotificationManager/bin/Release/net48
 port=${ZALO_API_PORT:-5851}
 url=http://127.0.0.1:$port

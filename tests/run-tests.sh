@@ -4,7 +4,7 @@
 # loops still run does not end by itself.
 set -e
 cd "$(dirname "$0")/.."
-dotnet build ZaloNotificationManager.slnx -c Release -v q -nologo
+dotnet build ZaloNotificationManager.slnx -c Release -v q -nologo -clp:ErrorsOnly
 out=tests/ZaloNotificationManager.Tests/bin/Release/net48
 log=$(mktemp)
 python3 stubs/ZaloApi/zalo_api.py 5850 > "$log.stub" 2>&1 &

@@ -162,7 +162,8 @@ namespace ZaloNotificationManager
                     contacts_dgv.Columns.Add(col);
                 });
 
-                contacts_dgv.DataSource = bsContact;
+                // The grid stays unbound: rows are read cell by cell, and under Mono a grid bound to
+                // the empty bsContact takes no new rows.
             });
         }
 

@@ -24,13 +24,14 @@ namespace ZaloNotificationManager.Tests
         public const long OtpTemplateId = 231002;
 
         /// <summary>
-        /// A shown main window over a fresh database, so its start finds nothing to do; log lines from worker threads reach it while
+        /// A shown main window over a fresh database, seeded before its start runs; log lines from worker threads reach it while
         /// the test pumps (WaitFor, Run).
         /// </summary>
-        public static MainForm NewMainForm()
+        public static MainForm NewMainForm(Action<MainForm> seed = null)
         {
             LiteDbExtentions.DB = new LiteDatabase(new MemoryStream());
             var main = new MainForm();
+            seed?.Invoke(main);
             main.Show();
             return main;
         }
@@ -124,7 +125,16 @@ namespace ZaloNotificationManager.Tests
                     }
                 }
                 Thread.Sleep(300);
-                action(form);
+                try
+                {
+                    action(form);
+                }
+                catch
+                {
+                    // Closes the window, so that the test waiting on it goes on and reports this.
+                    form?.Invoke(new Action(form.Close));
+                    throw;
+                }
             });
         }
 
