@@ -18,13 +18,6 @@ cat > "$out/ZaloApi.local.config" <<CONFIG
 </appSettings>
 CONFIG
 [ -f "$out/datadb.db" ] || cp examples/datadb.db "$out/datadb.db"
-python3 stubs/ZaloApi/zalo_api.py "$port" &
-stub=$!
-if [ -z "$DISPLAY" ]; then
-    Xvfb :98 -screen 0 1280x1024x24 > /dev/null 2>&1 &
-    xvfb=$!
-    export DISPLAY=:98
-fi
-trap 'kill $stub ${xvfb:-} 2> /dev/null || true' EXIT
-sleep 1
+. stubs/ZaloApi/stand-ins.sh
+start_stand_ins "$port" :98
 cd "$out" && mono ZaloNotificationManager.exe

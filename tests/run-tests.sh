@@ -7,19 +7,13 @@ cd "$(dirname "$0")/.."
 dotnet build ZaloNotificationManager.slnx -c Release -v q -nologo -clp:ErrorsOnly
 out=tests/ZaloNotificationManager.Tests/bin/Release/net48
 log=$(mktemp)
-python3 stubs/ZaloApi/zalo_api.py 5850 > "$log.stub" 2>&1 &
-stub=$!
-if [ -z "$DISPLAY" ]; then
-    Xvfb :99 -screen 0 1280x1024x24 > /dev/null 2>&1 &
-    xvfb=$!
-    export DISPLAY=:99
-fi
-trap 'kill $stub ${xvfb:-} ${runner:-} 2> /dev/null || true' EXIT
-sleep 1
+. stubs/ZaloApi/stand-ins.sh
+start_stand_ins 5850 :99 "$log.stub"
 (cd "$out" && exec mono xunit.console.exe ZaloNotificationManager.Tests.dll -noappdomain "$@") > "$log" 2>&1 &
 runner=$!
 tail -f "$log" --pid=$runner &
-while kill -0 $runner 2> /dev/null && ! grep -q "TEST EXECUTION SUMMARY" "$log"; do sleep 1; done
+deadline=$(($(date +%s) + 1200))
+while kill -0 $runner 2> /dev/null && ! grep -q "TEST EXECUTION SUMMARY" "$log" && [ "$(date +%s)" -lt $deadline ]; do sleep 1; done
 sleep 2
 line=$(grep "Total:" "$log" || true)
 total=$(echo "$line" | sed -n 's/.*Total: \([0-9]*\).*/\1/p')

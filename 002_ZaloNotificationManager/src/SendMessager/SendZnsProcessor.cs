@@ -265,7 +265,7 @@ namespace ZaloNotificationManager.SendMessager
         {
             try
             {
-                MainForm.Instance.Log(string.Format("{0} làm mới token", Account));
+                MainForm.Instance.Log(string.Format("{0} làm mới token", Account.AccountName));
                 HttpClient client = new HttpClient(new HttpClientHandler() { UseCookies = false });
                 client.BaseAddress = new Uri(Config.oauthUrl);
                 string path = "/v4/oa/access_token";
