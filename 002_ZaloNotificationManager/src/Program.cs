@@ -11,6 +11,8 @@ namespace ZaloNotificationManager
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
             Application.Run(new MainForm());
+            // The send loops of each account never end; under Mono they would keep the process.
+            Environment.Exit(0);
         }
     }
 }
