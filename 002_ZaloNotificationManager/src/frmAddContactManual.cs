@@ -13,7 +13,6 @@ namespace ZaloNotificationManager
         private BindingSource bsGroups = new BindingSource();
         public List<Share.ZaloTemplate> templateItems { get; set; }
         public Share.ZaloTemplate SelectedTemplate { get; set; }
-        private BindingSource bsContact = new BindingSource();
         public Share.ZaloContactGroup SelectedContactGroup { get; set; }
         public frmAddContactManual()
         {
@@ -163,7 +162,7 @@ namespace ZaloNotificationManager
                 });
 
                 // The grid stays unbound: rows are read cell by cell, and under Mono a grid bound to
-                // the empty bsContact takes no new rows.
+                // an empty BindingSource takes no new rows.
             });
         }
 
