@@ -36,10 +36,11 @@ namespace ZaloNotificationManager.Tests
         [Fact]
         public void Start_lists_accounts_and_continues_sends_left_running()
         {
-            // The program opens datadb.db beside itself.
-            LiteDbExtentions.DB = null;
+            // The program's datadb.db beside itself, opened here at once: the send loops of earlier tests still poll, and
+            // two of them opening the file together would collide.
             File.Delete(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "datadb.db"));
             File.Delete(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "datadb-log.db"));
+            LiteDbExtentions.DB = new LiteDB.LiteDatabase(new DataAccess.LitedbDataProviders.ZaloAccountLitedbDataProvider().GetConnectionString());
             using var main = new MainForm();
             var account = TestApp.AddAccount(main);
             var history = TestApp.AddHistory(main, account, SendMessageHistoryStatus.Running, ("0912345678", "1234"));
