@@ -1,8 +1,11 @@
+using DataAccess.Base;
 using DataAccess.Filters;
 using LiteDB;
 using Share;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using Top.Facebook.Data.Base;
 using Xunit;
 
 namespace ZaloNotificationManager.Tests
@@ -40,6 +43,26 @@ namespace ZaloNotificationManager.Tests
 
             main.ZaloAccountDataProvider.Delete(account.Id);
             Assert.Null(main.ZaloAccountDataProvider.FindById(account.Id));
+        }
+
+        [Fact]
+        public void Store_written_through_providers_reads_back_from_its_data_file_after_dispose()
+        {
+            var file = Path.Combine(Path.GetTempPath(), ObjectId.NewObjectId() + ".db");
+            var store = new LiteDatabase(file);
+            LiteDbExtentions.DB = store;
+            var account = new DataAccess.LitedbDataProviders.ZaloAccountLitedbDataProvider().Insert(new ZaloAccount { AccountName = "OA 1" });
+            var history = new DataAccess.LitedbDataProviders.SendMessageHistoryLitedbDataProvider().Insert(new SendMessageHistory { AccountId = account.Id.ToString(), Status = SendMessageHistoryStatus.Running });
+            new DataAccess.LitedbDataProviders.SendMessageHistoryDetailLitedbDataProvider().Insert(Enumerable.Range(0, 503).Select(i => new SendMessageHistoryDetail { HistoryId = history.Id.ToString(), PhoneNumber = "09" + i.ToString("D8") }).ToList());
+            LiteDbExtentions.DB = new LiteDatabase(new MemoryStream());
+
+            store.Dispose();
+            File.Delete(Path.ChangeExtension(file, null) + "-log.db");
+
+            using var reread = new LiteDatabase(file);
+            Assert.Equal("OA 1", reread.GetCollection<ZaloAccount>(CollectionNames.ZaloAccount).FindById(account.Id).AccountName);
+            Assert.Equal(SendMessageHistoryStatus.Running, reread.GetCollection<SendMessageHistory>(CollectionNames.SendMessageHistory).FindById(history.Id).Status);
+            Assert.Equal(503, reread.GetCollection<SendMessageHistoryDetail>(CollectionNames.SendMessageHistoryDetail).Count());
         }
 
         [Theory]
