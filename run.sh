@@ -19,5 +19,5 @@ cat > "$out/ZaloApi.local.config" <<CONFIG
 CONFIG
 [ -f "$out/datadb.db" ] || cp examples/datadb.db "$out/datadb.db"
 . stubs/ZaloApi/stand-ins.sh
-start_stand_ins "$port" :98
+start_stand_ins "$port" :98 "" "$out/zalo-api-state.json"
 cd "$out" && mono ZaloNotificationManager.exe

@@ -8,7 +8,7 @@ dotnet build ZaloNotificationManager.slnx -c Release -v q -nologo -clp:ErrorsOnl
 out=tests/ZaloNotificationManager.Tests/bin/Release/net48
 log=$(mktemp)
 . stubs/ZaloApi/stand-ins.sh
-start_stand_ins 5850 :99 "$log.stub"
+start_stand_ins 5850 :99 "$log.stub" "$log.state"
 (cd "$out" && exec mono xunit.console.exe ZaloNotificationManager.Tests.dll -noappdomain "$@") > "$log" 2>&1 &
 runner=$!
 tail -f "$log" --pid=$runner &

@@ -2,13 +2,14 @@
 """Stand-in for the Zalo OpenAPI, OAuth and ZNS business API, for this machine only.
 
 Serves on 127.0.0.1 the calls the program makes, with OA apps, tokens, authorization codes and
-templates read from data.json beside it (or the file given as the second argument):
+templates read from data.json beside it. The tokens it issues or retires and the codes it takes
+are kept in STATE_FILE when one is given: read at start, written at each change.
   GET  /v2.0/oa/getoa                   OA info for the access_token header
   POST /v4/oa/access_token              refresh_token and authorization_code grants
   GET  /template/all, /template/info/v2, /template/sample-data
   POST /message/template                one ZNS message
   GET  /update.xml                      the update feed of the AutoUpdater stand-in
-Every GET answers with a Date header. Usage: zalo_api.py PORT [DATA_FILE]
+Every GET answers with a Date header. Usage: zalo_api.py PORT [STATE_FILE]
 """
 import base64, hashlib, json, os, re, secrets, sys, threading, time
 from http.server import BaseHTTPRequestHandler, ThreadingHTTPServer
@@ -20,9 +21,12 @@ APPS = []          # the data file's apps
 ACCESS = {}        # access token -> (app, expiry)
 REFRESH = {}       # refresh token -> (app, expiry)
 CODES = {}         # authorization code -> (app, code challenge)
+STATE = {"issued": [], "retired": [], "used_codes": []}   # kept in STATE_FILE
+STATE_FILE = None
 
 
-def load(path):
+def load(path, state_file):
+    global STATE_FILE
     now = time.time()
     with open(path, encoding="utf-8") as f:
         data = json.load(f)
@@ -34,6 +38,17 @@ def load(path):
             REFRESH[t["token"]] = (app, now + t["expires_in"])
         for c in app.get("codes", []):
             CODES[c["code"]] = (app, c["code_challenge"])
+    STATE_FILE = state_file
+    if state_file and os.path.exists(state_file):
+        with open(state_file, encoding="utf-8") as f:
+            STATE.update(json.load(f))
+    apps = {app["app_id"]: app for app in APPS}
+    for t in STATE["issued"]:
+        (ACCESS if t["kind"] == "access" else REFRESH)[t["token"]] = (apps[t["app_id"]], t["expiry"])
+    for token in STATE["retired"]:
+        REFRESH.pop(token, None)
+    for code in STATE["used_codes"]:
+        CODES.pop(code, None)
 
 
 def app_of(token):
@@ -50,6 +65,12 @@ def issue_tokens(app):
     access, refresh = "AT-" + secrets.token_hex(12), "RT-" + secrets.token_hex(12)
     ACCESS[access] = (app, time.time() + app.get("access_token_lifetime", 90000))
     REFRESH[refresh] = (app, time.time() + 90 * 86400)
+    for kind, token, table in (("access", access, ACCESS), ("refresh", refresh, REFRESH)):
+        STATE["issued"].append({"kind": kind, "token": token, "app_id": app["app_id"], "expiry": table[token][1]})
+    if STATE_FILE:
+        with open(STATE_FILE + ".new", "w", encoding="utf-8") as f:
+            json.dump(STATE, f)
+        os.replace(STATE_FILE + ".new", STATE_FILE)
     return {"access_token": access, "refresh_token": refresh,
             "expires_in": str(app.get("access_token_lifetime", 90000))}
 
@@ -145,6 +166,7 @@ class Handler(BaseHTTPRequestHandler):
             if entry[1] < time.time():
                 return {"error": -14020, "error_description": "Refresh token expired"}
             del REFRESH[value("refresh_token")]
+            STATE["retired"].append(value("refresh_token"))
             return issue_tokens(app)
         if value("grant_type") == "authorization_code":
             entry = CODES.get(value("code"))
@@ -153,6 +175,7 @@ class Handler(BaseHTTPRequestHandler):
             if entry is None or entry[0] is not app or entry[1] != challenge:
                 return {"error": -14014, "error_description": "Invalid refresh token"}
             del CODES[value("code")]
+            STATE["used_codes"].append(value("code"))
             return issue_tokens(app)
         return {"error": -14001, "error_description": "Invalid grant_type"}
 
@@ -184,7 +207,7 @@ class Handler(BaseHTTPRequestHandler):
 
 
 if __name__ == "__main__":
-    load(sys.argv[2] if len(sys.argv) > 2 else os.path.join(HERE, "data.json"))
+    load(os.path.join(HERE, "data.json"), sys.argv[2] if len(sys.argv) > 2 else None)
     server = ThreadingHTTPServer(("127.0.0.1", int(sys.argv[1])), Handler)
     print("Zalo API stand-in on http://127.0.0.1:%s" % sys.argv[1], flush=True)
     server.serve_forever()
