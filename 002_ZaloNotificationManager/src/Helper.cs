@@ -26,6 +26,8 @@ namespace ZaloNotificationManager
 
         private static int CurrentZaloRequestCount = 0;
 
+        private static readonly object requestCountLock = new object();
+
         /// <summary>
         /// Reads the Date header of an HTTP response, which is always in GMT, and parses it with
         /// AssumeUniversal, so the result comes back converted to local time. On a network failure
@@ -51,33 +53,36 @@ namespace ZaloNotificationManager
         /// <summary>
         /// Throttles every call that goes through GetFromUrl. The window is 55 seconds and the cap
         /// is 3999 requests per window. State is static and shared by every account and thread that
-        /// calls in.
+        /// calls in, one at a time.
         /// </summary>
         private static void CheckExceedRequestMaxCount()
         {
             int maxRequestPerMinute = 3999;
-            // The first request ever, or the first after a reset, opens a new window and counts
-            // itself.
-            if (CurrentZaloRequestCount == 0)
+            lock (requestCountLock)
             {
-                startRequestCheckpoint = DateTime.Now;
-                CurrentZaloRequestCount++;
-            }
-            else if (startRequestCheckpoint.AddSeconds(55) > DateTime.Now && CurrentZaloRequestCount < maxRequestPerMinute)
-            {
-                CurrentZaloRequestCount++;
-            }
-            else if (CurrentZaloRequestCount >= maxRequestPerMinute)
-            {
-                MainForm.Instance.Log($"Đã vượt quá 4000 request api trong 1 phút. đang đợi 1 phút ...");
-                Task.Delay(61000).Wait();
-                startRequestCheckpoint = DateTime.Now;
-                CurrentZaloRequestCount = 1;
-            }
-            else if (startRequestCheckpoint.AddSeconds(55) < DateTime.Now && CurrentZaloRequestCount < maxRequestPerMinute)
-            {
-                startRequestCheckpoint = DateTime.Now;
-                CurrentZaloRequestCount = 1;
+                // The first request ever, or the first after a reset, opens a new window and counts
+                // itself.
+                if (CurrentZaloRequestCount == 0)
+                {
+                    startRequestCheckpoint = DateTime.Now;
+                    CurrentZaloRequestCount++;
+                }
+                else if (startRequestCheckpoint.AddSeconds(55) > DateTime.Now && CurrentZaloRequestCount < maxRequestPerMinute)
+                {
+                    CurrentZaloRequestCount++;
+                }
+                else if (CurrentZaloRequestCount >= maxRequestPerMinute)
+                {
+                    MainForm.Instance.Log($"Đã vượt quá 4000 request api trong 1 phút. đang đợi 1 phút ...");
+                    Task.Delay(61000).Wait();
+                    startRequestCheckpoint = DateTime.Now;
+                    CurrentZaloRequestCount = 1;
+                }
+                else if (startRequestCheckpoint.AddSeconds(55) < DateTime.Now && CurrentZaloRequestCount < maxRequestPerMinute)
+                {
+                    startRequestCheckpoint = DateTime.Now;
+                    CurrentZaloRequestCount = 1;
+                }
             }
         }
 
@@ -114,7 +119,7 @@ namespace ZaloNotificationManager
             {
                 // Failures are returned in the API's own error shape, with error set to -1, so
                 // callers can deserialize them like any other response.
-                return "{\"error\":-1,\"message\":\"" + ex.Message + "\"}";
+                return JsonConvert.SerializeObject(new { error = -1, message = ex.Message });
             }
         }
 
@@ -202,6 +207,7 @@ namespace ZaloNotificationManager
             }
             catch (Exception ex)
             {
+                msg = ex.Message;
                 MainForm.Instance.Log(zaloAccount.AccountName + " tải danh sách template lỗi " + ex.Message);
             }
             return new List<ZaloTemplate>();
@@ -482,11 +488,11 @@ namespace ZaloNotificationManager
                 {
                     Regex regex = new Regex("<name>(.*?)</name>");
                     // A missing tag gives an empty string, not null. A name repeated across
-                    // entries makes Add throw.
+                    // entries keeps its last value.
                     string key = regex.Match(variable).Groups[1].Value;
                     Regex regex2 = new Regex("<value>(.*?)</value>");
                     string value = regex2.Match(variable).Groups[1].Value;
-                    dic.Add(key, value);
+                    dic[key] = value;
                 }
             });
             return dic;

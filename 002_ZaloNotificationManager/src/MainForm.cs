@@ -153,7 +153,8 @@ namespace ZaloNotificationManager
             if (dgvSendMessageHistory.Columns[e.ColumnIndex].Name == colSendMessageHistory_Detail.Name
                 && dgvSendMessageHistory.Rows[e.RowIndex].DataBoundItem is SendMessageHistory history)
             {
-                new SendMessageHistoryDetailForm { History = history }.ShowDialog(this);
+                using var form = new SendMessageHistoryDetailForm { History = history };
+                form.ShowDialog(this);
             }
         }
     }

@@ -134,7 +134,7 @@ namespace ZaloNotificationManager
                 // EPPlus requires LicenseContext to be set before the first ExcelPackage is
                 // created, or the constructor throws.
                 ExcelPackage.LicenseContext = OfficeOpenXml.LicenseContext.Commercial;
-                var excel = new ExcelPackage();
+                using var excel = new ExcelPackage();
                 var workSheet = excel.Workbook.Worksheets.Add("Chưa gửi");
                 // Row 1 holds the headers; data starts at row 2, because rowIndex is incremented
                 // before each item is written.
@@ -161,21 +161,30 @@ namespace ZaloNotificationManager
                 {
                     if (saveFileDialog1.ShowDialog() == DialogResult.OK)
                     {
-                        // Any existing file at the chosen path is deleted and recreated empty
-                        // before the bytes are written, so the result holds only this export.
-                        if (System.IO.File.Exists(saveFileDialog1.FileName))
+                        try
                         {
-                            System.IO.File.Delete(saveFileDialog1.FileName);
+                            // Any existing file at the chosen path is deleted and recreated empty
+                            // before the bytes are written, so the result holds only this export.
+                            if (System.IO.File.Exists(saveFileDialog1.FileName))
+                            {
+                                System.IO.File.Delete(saveFileDialog1.FileName);
+                            }
+                            System.IO.File.Create(saveFileDialog1.FileName).Close();
+                            System.IO.File.WriteAllBytes(saveFileDialog1.FileName, excel.GetAsByteArray());
+                            MessageBox.Show("Đã xuất file excel thành công", "Thông báo");
                         }
-                        System.IO.File.Create(saveFileDialog1.FileName).Close();
-                        System.IO.File.WriteAllBytes(saveFileDialog1.FileName, excel.GetAsByteArray());
-                        MessageBox.Show("Đã xuất file excel thành công", "Thông báo");
+                        catch (Exception ex)
+                        {
+                            // Errors inside this invoke would be swallowed by
+                            // InvokeIfNeeded, so they are shown here.
+                            MessageBox.Show(ex.Message);
+                        }
                     }
                 });
-                // Runs after the synchronous invoke returns, so the package stays alive while
-                // GetAsByteArray runs in the dialog callback.
-                excel.Dispose();
-            });
+                // The package is disposed when this task ends, also on a failure, after the
+                // synchronous invoke returns, so it stays alive while GetAsByteArray runs in the
+                // dialog callback. A failure of the query or the workbook is shown to the user.
+            }).ContinueWith(t => MessageBox.Show(t.Exception.InnerException.Message), TaskContinuationOptions.OnlyOnFaulted);
         }
 
         /// <summary>
@@ -198,7 +207,7 @@ namespace ZaloNotificationManager
                     return;
                 }
                 ExcelPackage.LicenseContext = OfficeOpenXml.LicenseContext.Commercial;
-                var excel = new ExcelPackage();
+                using var excel = new ExcelPackage();
                 var workSheet = excel.Workbook.Worksheets.Add("Gửi lỗi");
                 var rowIndex = 1;
                 var colIndex = 1;
@@ -225,17 +234,23 @@ namespace ZaloNotificationManager
                 {
                     if (saveFileDialog1.ShowDialog() == DialogResult.OK)
                     {
-                        if (System.IO.File.Exists(saveFileDialog1.FileName))
+                        try
                         {
-                            System.IO.File.Delete(saveFileDialog1.FileName);
+                            if (System.IO.File.Exists(saveFileDialog1.FileName))
+                            {
+                                System.IO.File.Delete(saveFileDialog1.FileName);
+                            }
+                            System.IO.File.Create(saveFileDialog1.FileName).Close();
+                            System.IO.File.WriteAllBytes(saveFileDialog1.FileName, excel.GetAsByteArray());
+                            MessageBox.Show("Đã xuất file excel thành công", "Thông báo");
                         }
-                        System.IO.File.Create(saveFileDialog1.FileName).Close();
-                        System.IO.File.WriteAllBytes(saveFileDialog1.FileName, excel.GetAsByteArray());
-                        MessageBox.Show("Đã xuất file excel thành công", "Thông báo");
+                        catch (Exception ex)
+                        {
+                            MessageBox.Show(ex.Message);
+                        }
                     }
                 });
-                excel.Dispose();
-            });
+            }).ContinueWith(t => MessageBox.Show(t.Exception.InnerException.Message), TaskContinuationOptions.OnlyOnFaulted);
         }
 
         /// <summary>
@@ -258,7 +273,7 @@ namespace ZaloNotificationManager
                     return;
                 }
                 ExcelPackage.LicenseContext = OfficeOpenXml.LicenseContext.Commercial;
-                var excel = new ExcelPackage();
+                using var excel = new ExcelPackage();
                 var workSheet = excel.Workbook.Worksheets.Add("Đã gửi");
                 var rowIndex = 1;
                 var colIndex = 1;
@@ -289,17 +304,23 @@ namespace ZaloNotificationManager
                 {
                     if (saveFileDialog1.ShowDialog() == DialogResult.OK)
                     {
-                        if (System.IO.File.Exists(saveFileDialog1.FileName))
+                        try
                         {
-                            System.IO.File.Delete(saveFileDialog1.FileName);
+                            if (System.IO.File.Exists(saveFileDialog1.FileName))
+                            {
+                                System.IO.File.Delete(saveFileDialog1.FileName);
+                            }
+                            System.IO.File.Create(saveFileDialog1.FileName).Close();
+                            System.IO.File.WriteAllBytes(saveFileDialog1.FileName, excel.GetAsByteArray());
+                            MessageBox.Show("Đã xuất file excel thành công", "Thông báo");
                         }
-                        System.IO.File.Create(saveFileDialog1.FileName).Close();
-                        System.IO.File.WriteAllBytes(saveFileDialog1.FileName, excel.GetAsByteArray());
-                        MessageBox.Show("Đã xuất file excel thành công", "Thông báo");
+                        catch (Exception ex)
+                        {
+                            MessageBox.Show(ex.Message);
+                        }
                     }
                 });
-                excel.Dispose();
-            });
+            }).ContinueWith(t => MessageBox.Show(t.Exception.InnerException.Message), TaskContinuationOptions.OnlyOnFaulted);
         }
 
         /// <summary>
@@ -356,7 +377,7 @@ namespace ZaloNotificationManager
                     return;
                 }
                 ExcelPackage.LicenseContext = OfficeOpenXml.LicenseContext.Commercial;
-                var excel = new ExcelPackage();
+                using var excel = new ExcelPackage();
                 var workSheet = excel.Workbook.Worksheets.Add("Đã xem");
                 var rowIndex = 1;
                 var colIndex = 1;
@@ -387,17 +408,23 @@ namespace ZaloNotificationManager
                 {
                     if (saveFileDialog1.ShowDialog() == DialogResult.OK)
                     {
-                        if (System.IO.File.Exists(saveFileDialog1.FileName))
+                        try
                         {
-                            System.IO.File.Delete(saveFileDialog1.FileName);
+                            if (System.IO.File.Exists(saveFileDialog1.FileName))
+                            {
+                                System.IO.File.Delete(saveFileDialog1.FileName);
+                            }
+                            System.IO.File.Create(saveFileDialog1.FileName).Close();
+                            System.IO.File.WriteAllBytes(saveFileDialog1.FileName, excel.GetAsByteArray());
+                            MessageBox.Show("Đã xuất file excel thành công", "Thông báo");
                         }
-                        System.IO.File.Create(saveFileDialog1.FileName).Close();
-                        System.IO.File.WriteAllBytes(saveFileDialog1.FileName, excel.GetAsByteArray());
-                        MessageBox.Show("Đã xuất file excel thành công", "Thông báo");
+                        catch (Exception ex)
+                        {
+                            MessageBox.Show(ex.Message);
+                        }
                     }
                 });
-                excel.Dispose();
-            });
+            }).ContinueWith(t => MessageBox.Show(t.Exception.InnerException.Message), TaskContinuationOptions.OnlyOnFaulted);
         }
 
         /// <summary>
@@ -441,7 +468,7 @@ namespace ZaloNotificationManager
                     return;
                 }
                 ExcelPackage.LicenseContext = OfficeOpenXml.LicenseContext.Commercial;
-                var excel = new ExcelPackage();
+                using var excel = new ExcelPackage();
                 var workSheet = excel.Workbook.Worksheets.Add("All");
                 var rowIndex = 1;
                 var colIndex = 1;
@@ -482,17 +509,23 @@ namespace ZaloNotificationManager
                 {
                     if (saveFileDialog1.ShowDialog() == DialogResult.OK)
                     {
-                        if (System.IO.File.Exists(saveFileDialog1.FileName))
+                        try
                         {
-                            System.IO.File.Delete(saveFileDialog1.FileName);
+                            if (System.IO.File.Exists(saveFileDialog1.FileName))
+                            {
+                                System.IO.File.Delete(saveFileDialog1.FileName);
+                            }
+                            System.IO.File.Create(saveFileDialog1.FileName).Close();
+                            System.IO.File.WriteAllBytes(saveFileDialog1.FileName, excel.GetAsByteArray());
+                            MessageBox.Show("Đã xuất file excel thành công", "Thông báo");
                         }
-                        System.IO.File.Create(saveFileDialog1.FileName).Close();
-                        System.IO.File.WriteAllBytes(saveFileDialog1.FileName, excel.GetAsByteArray());
-                        MessageBox.Show("Đã xuất file excel thành công", "Thông báo");
+                        catch (Exception ex)
+                        {
+                            MessageBox.Show(ex.Message);
+                        }
                     }
                 });
-                excel.Dispose();
-            });
+            }).ContinueWith(t => MessageBox.Show(t.Exception.InnerException.Message), TaskContinuationOptions.OnlyOnFaulted);
         }
     }
 }

@@ -249,9 +249,10 @@ namespace ZaloNotificationManager
                         continue;
 
                     // Each parameter becomes a <var> element, e.g. name "otp" with value "1234"
-                    // gives <var><name>otp</name><value>1234</value></var>. Values are inserted as
-                    // typed, so a cell left empty yields an empty <value>.
-                    parameters.Add(string.Format("<var><name>{0}</name><value>{1}</value></var>", param_name, row.Cells[i].Value?.ToString()));
+                    // gives <var><name>otp</name><value>1234</value></var>. Angle brackets are
+                    // removed from values, as GetParams does, so they cannot break the tags; a cell
+                    // left empty yields an empty <value>.
+                    parameters.Add(string.Format("<var><name>{0}</name><value>{1}</value></var>", param_name, row.Cells[i].Value?.ToString().Replace("<", "").Replace(">", "")));
                 }
 
                 item.Params = string.Join(Environment.NewLine, parameters);
@@ -260,7 +261,7 @@ namespace ZaloNotificationManager
                 if (validateResult.Ok)
                     items.Add(item);
                 else
-                    invalidItems.Add(rows.IndexOf(row), validateResult);
+                    invalidItems.Add(rows.IndexOf(row) + 1, validateResult);
             }
 
             if (invalidItems.Any())
@@ -308,6 +309,7 @@ namespace ZaloNotificationManager
             catch (Exception ex)
             {
                 MainForm.Instance.Log(ex);
+                MessageBox.Show(ex.Message, "Thông báo");
             }
         }
 

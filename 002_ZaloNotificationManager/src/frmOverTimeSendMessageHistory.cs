@@ -103,7 +103,7 @@ namespace ZaloNotificationManager
             // Only the Detail button column reacts here.
             if (dgvSendMessageHistory.Columns[e.ColumnIndex].Name == colSendMessageHistory_Detail.Name)
             {
-                SendMessageHistoryDetailForm form = new SendMessageHistoryDetailForm { History = sendMessageHistory };
+                using SendMessageHistoryDetailForm form = new SendMessageHistoryDetailForm { History = sendMessageHistory };
                 form.ShowDialog();
             }
         }

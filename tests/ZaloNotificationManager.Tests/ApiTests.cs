@@ -63,13 +63,16 @@ namespace ZaloNotificationManager.Tests
         {
             using var main = TestApp.NewMainForm();
             var account = TestApp.AddAccount(main, "unknown-token", "demo-expired-refresh-token");
-            var history = TestApp.AddHistory(main, account, SendMessageHistoryStatus.NotPerform, ("0912345678", "1234"));
+            var history = TestApp.AddHistory(main, account, SendMessageHistoryStatus.Running, ("0912345678", "1234"));
 
             var processor = new SendZnsProcessor(account);
             var answer = TestApp.Run(() => processor.SendNow(history.Id));
+            // A send that finds the token refused returns, and leaves the history to a later poll.
+            TestApp.Run(() => { processor.SendMessage(history.Id); return 0; }, 30);
 
             Assert.Equal("Token không hợp lệ vui lòng thử lại sau.", answer);
             Assert.Equal(SendMessageStatus.NotSend, main.SendMessageHistoryDetailDataProvider.Filter(new SendMessageHistoryDetailFilter { HistoryId = history.Id.ToString() }).Single().SendStatus);
+            Assert.Equal(SendMessageHistoryStatus.NotPerform, main.SendMessageHistoryDataProvider.FindById(history.Id).Status);
             Assert.Equal("unknown-token", main.ZaloAccountDataProvider.FindById(account.Id).AccessToken);
         }
 
@@ -78,7 +81,16 @@ namespace ZaloNotificationManager.Tests
         {
             using var main = TestApp.NewMainForm();
             var account = TestApp.AddAccount(main);
-            var history = TestApp.AddHistory(main, account, SendMessageHistoryStatus.NotPerform, ("0912345678", "1234"), ("0912345679", "12"));
+            var history = TestApp.AddHistory(main, account, SendMessageHistoryStatus.NotPerform, ("0912345678", "1234"), ("0912345679", "12"), (null, "1234"));
+            main.SendMessageHistoryDetailDataProvider.Insert(new SendMessageHistoryDetail
+            {
+                HistoryId = history.Id.ToString(),
+                PhoneNumber = "0912345670",
+                TemplateId = 231001,
+                Params = Helper.GetParams(new[] { ("customer_name", "Nguyễn Văn \"Tí\""), ("order_code", "DH\\01"), ("amount", "150000"), ("order_date", "13/12/2026") }
+                    .Select(p => new ZaloTemplateParam { name = p.Item1, value = p.Item2 }).ToList()),
+                SendStatus = SendMessageStatus.NotSend
+            });
 
             new SendZnsProcessor(account);
             TestApp.WaitFor(() => main.SendMessageHistoryDataProvider.FindById(history.Id).Status == SendMessageHistoryStatus.Finished);
@@ -89,6 +101,8 @@ namespace ZaloNotificationManager.Tests
             Assert.InRange(long.Parse(details[0].sent_time), DateTimeOffset.Now.AddMinutes(-1).ToUnixTimeMilliseconds(), DateTimeOffset.Now.ToUnixTimeMilliseconds());
             Assert.Equal(SendMessageStatus.SendError, details[1].SendStatus);
             Assert.Equal("Template data otp has an invalid length. Code -1139", details[1].Result);
+            Assert.Equal(SendMessageStatus.SendError, details[2].SendStatus);
+            Assert.Equal(SendMessageStatus.Sent, details[3].SendStatus);
             TestApp.WaitFor(() => TestApp.Find<DataGridView>(main, "dgvSendMessageHistory").Rows.Count == 1);
         }
 

@@ -114,6 +114,14 @@ namespace ZaloNotificationManager.Tests
             Assert.Contains("name=\"Gửi lỗi\"", sheet);
             Assert.Contains("0900000001", strings);
             Assert.DoesNotContain("0900000002", strings);
+
+            // A folder that no user may write to, not even root: the export says why it failed.
+            saveDialog.FileName = "/sys/" + Guid.NewGuid() + ".xlsx";
+            save = TestApp.WhenShown<Form>(f => TestApp.Ui(f, () => Controls(f).OfType<Button>().Single(b => b.Text == "Save").PerformClick()), f => f.Text == "Export Excel File To");
+            var failed = TestApp.WhenShown<Form>(f => TestApp.Ui(f, () => f.DialogResult = DialogResult.OK), f => f.GetType().Name == "MessageBoxForm" && f.Text != "Thông báo");
+            Item<ToolStripMenuItem>(form, "menuStrip1", "mnExportAll").PerformClick();
+            TestApp.WaitFor(() => save.IsCompleted && failed.IsCompleted, 90);
+            Assert.False(failed.IsFaulted);
         }
 
         [Fact]
@@ -135,7 +143,7 @@ namespace ZaloNotificationManager.Tests
                 TestApp.Ui(form, () =>
                 {
                     Type(grid, grid.NewRowIndex, 0, "912345678");
-                    Type(grid, 0, 1, "1234");
+                    Type(grid, 0, 1, "<1234>");
                     Type(grid, grid.NewRowIndex, 0, "0912");
                     Type(grid, 1, 1, "12");
                 });
@@ -149,6 +157,7 @@ namespace ZaloNotificationManager.Tests
                 savedAfterError = main.ZaloContactDataProvider.GetAll().Count();
                 TestApp.Ui(form, () =>
                 {
+                    Type(grid, 0, 1, "1234");
                     Type(grid, 1, 0, "0912345679");
                     Type(grid, 1, 1, "5678");
                     TestApp.Find<Button>(form, "save_btn").PerformClick();
@@ -159,7 +168,7 @@ namespace ZaloNotificationManager.Tests
             flow.Wait();
 
             Assert.Equal("Số điện thoại,otp", columns);
-            Assert.Equal("Dòng 1: Liên lạc không hợp lệ; Liên lạc có tham số otp ngắn hơn 4; ", errors);
+            Assert.Equal("Dòng 2: Liên lạc không hợp lệ; Liên lạc có tham số otp ngắn hơn 4; ", errors);
             Assert.Equal(errors, Clipboard.GetText());
             Assert.Equal(0, savedAfterError);
             var contacts = main.ZaloContactDataProvider.Filter(new ZaloContactFilter { GroupId = group.Id.ToString() }).ToList();

@@ -21,6 +21,7 @@ namespace ZaloNotificationManager.SendMessager
         public event EventHandler TokenStatusEvent;
         private static DateTime startRequestCheckpoint = DateTime.Now;
         private static int CurrentZaloRequestCount = 0;
+        private static readonly object requestCountLock = new object();
         public bool IsRefreshTokenValid { get; set; }
         private bool IsValidToken { get; set; }
         private DataAccess.Interfaces.ISendMessageHistoryDataProvider SendMessageHistoryDataProvider => MainForm.Instance.SendMessageHistoryDataProvider;
@@ -104,7 +105,7 @@ namespace ZaloNotificationManager.SendMessager
             {
                 // Exceptions are turned into a JSON error object with error -1, so callers can
                 // parse every outcome in the same way.
-                return "{\"error\":-1,\"message\":\"" + ex.Message + "\"}";
+                return JsonConvert.SerializeObject(new { error = -1, message = ex.Message });
             }
         }
         public ZaloTemplate GetTemplateInfo(ZaloAccount zaloAccount, long templateId)
@@ -252,6 +253,7 @@ namespace ZaloNotificationManager.SendMessager
                 }
                 catch (Exception ex)
                 {
+                    msg = ex.Message;
                     MainForm.Instance.Log(zaloAccount.AccountName + " tải danh sách template lỗi " + ex.Message);
                 }
                 return new List<ZaloTemplate>();
@@ -293,6 +295,7 @@ namespace ZaloNotificationManager.SendMessager
                             MainForm.Instance.ZaloAccountDataProvider.Update(Account);
                             MainForm.Instance.Log(Account.AccountName + " làm mới token thành công");
                             IsValidToken = true;
+                            IsRefreshTokenValid = true;
                             break;
                         }
                         else
@@ -514,7 +517,7 @@ namespace ZaloNotificationManager.SendMessager
             }
             catch (Exception ex)
             {
-                return "{\"error\":-1,\"message\":\"" + ex.Message + "\"}";
+                return JsonConvert.SerializeObject(new { error = -1, message = ex.Message });
             }
         }
         /// <summary>
@@ -602,36 +605,47 @@ namespace ZaloNotificationManager.SendMessager
                         foreach (var detail in details)
                         {
                                 // Each number in the batch is posted on its own task. The task
-                                // sets Completed at the end of every branch, including failures,
-                                // so the wait loop below can finish.
+                                // sets Completed after every outcome, including failures and
+                                // exceptions, so the wait loop below can finish.
                                 Task.Factory.StartNew(() =>
                                 {
-                                    string postData = BuildSendMessagePostData(detail);
-                                    var headers = new Dictionary<string, string>
+                                    try
                                     {
-                                        { "access_token", zaloAccount.AccessToken }
-                                    };
-                                    // An empty or failed HTTP reply deserializes to null and is
-                                    // handled in the first branch. A thrown exception comes back
-                                    // as error -1 and is handled in the second.
-                                    ZaloSendMessageResult result = JsonConvert.DeserializeObject<ZaloSendMessageResult>(PostToUrl(Config.BusinessOpenApiUrl, "message/template?access_token=" + zaloAccount.AccessToken, postData, headers));
-                                    if (result == null)
-                                    {
-                                        detail.SendStatus = "Gửi lỗi";
-                                        MainForm.Instance.Log("Đã gửi tin nhắn đến liên lạc " + detail.PhoneNumber + ". Thông báo từ zalo: " + detail.Result);
+                                        string postData = BuildSendMessagePostData(detail);
+                                        var headers = new Dictionary<string, string>
+                                        {
+                                            { "access_token", zaloAccount.AccessToken }
+                                        };
+                                        // An empty or failed HTTP reply deserializes to null and is
+                                        // handled in the first branch. A thrown exception comes back
+                                        // as error -1 and is handled in the second.
+                                        ZaloSendMessageResult result = JsonConvert.DeserializeObject<ZaloSendMessageResult>(PostToUrl(Config.BusinessOpenApiUrl, "message/template?access_token=" + zaloAccount.AccessToken, postData, headers));
+                                        if (result == null)
+                                        {
+                                            detail.SendStatus = "Gửi lỗi";
+                                            MainForm.Instance.Log("Đã gửi tin nhắn đến liên lạc " + detail.PhoneNumber + ". Thông báo từ zalo: " + detail.Result);
+                                        }
+                                        else if (result.error != 0)
+                                        {
+                                            detail.SendStatus = "Gửi lỗi";
+                                            detail.Result = result.message + ". Code " + result.error;
+                                            MainForm.Instance.Log("Đã gửi tin nhắn đến liên lạc " + detail.PhoneNumber + ". Thông báo từ zalo: " + detail.Result);
+                                        }
+                                        else
+                                        {
+                                            detail.SendStatus = "Đã gửi";
+                                            detail.MessageId = result.data.msg_id;
+                                            detail.sent_time = result.data.sent_time;
+                                            MainForm.Instance.Log("Đã gửi tin nhắn đến liên lạc " + detail.PhoneNumber);
+                                        }
                                     }
-                                    else if (result.error != 0)
+                                    catch (Exception ex)
                                     {
+                                        // A failure before or while reading the reply leaves the
+                                        // detail as a send error.
                                         detail.SendStatus = "Gửi lỗi";
-                                        detail.Result = result.message + ". Code " + result.error;
-                                        MainForm.Instance.Log("Đã gửi tin nhắn đến liên lạc " + detail.PhoneNumber + ". Thông báo từ zalo: " + detail.Result);
-                                    }
-                                    else
-                                    {
-                                        detail.SendStatus = "Đã gửi";
-                                        detail.MessageId = result.data.msg_id;
-                                        detail.sent_time = result.data.sent_time;
-                                        MainForm.Instance.Log("Đã gửi tin nhắn đến liên lạc " + detail.PhoneNumber);
+                                        detail.Result = ex.Message;
+                                        MainForm.Instance.Log(ex);
                                     }
                                     detail.Completed = true;
                                 });
@@ -644,6 +658,15 @@ namespace ZaloNotificationManager.SendMessager
                         }
                         Task.Delay(1000).Wait();
                     }
+                }
+                else if (batchedSendMessageHistoryDetails.Any())
+                {
+                    // Nothing was sent, so the history goes back to "Chưa thực hiện" and a later
+                    // poll sends it once the token is valid again.
+                    sendMessageHistory.Status = "Chưa thực hiện";
+                    UpdateSendMessageHistory(sendMessageHistory);
+                    MainForm.Instance.Log(zaloAccount.AccountName + " Token không hợp lệ vui lòng thử lại sau.");
+                    return;
                 }
                 // Results are written to the database only after every detail has Completed set.
                 while (!sendMessageHistoryDetails.All(i => i.Completed == true))
@@ -708,42 +731,45 @@ namespace ZaloNotificationManager.SendMessager
           // calling thread for 61 seconds, then starts a new window with this request counted as
           // 1.
           const int  maxRequestPerMinute = 4000-1;
-            if (CurrentZaloRequestCount == 0)
+            lock (requestCountLock)
             {
-                startRequestCheckpoint = DateTime.Now;
-                CurrentZaloRequestCount++;
-            }
-            else
-            {
-                // A request is counted in the current window only while the window is younger than
-                // 55 seconds and the count is below 3999.
-                if (startRequestCheckpoint.AddSeconds(55) > DateTime.Now && CurrentZaloRequestCount < maxRequestPerMinute)
+                if (CurrentZaloRequestCount == 0)
                 {
+                    startRequestCheckpoint = DateTime.Now;
                     CurrentZaloRequestCount++;
                 }
                 else
                 {
-                    // When the budget is used up, the calling thread blocks, whether it is a send
-                    // task or a template fetch. Nothing else touches the counter meanwhile, so the
-                    // wait is not interrupted.
-                    if (CurrentZaloRequestCount >= maxRequestPerMinute)
+                    // A request is counted in the current window only while the window is younger than
+                    // 55 seconds and the count is below 3999.
+                    if (startRequestCheckpoint.AddSeconds(55) > DateTime.Now && CurrentZaloRequestCount < maxRequestPerMinute)
                     {
-                        MainForm.Instance.Log("Đã vượt quá 4000 request api trong 1 phút. đang đợi 1 phút ...");
-                        Task.Delay(61 * 1000).Wait();
-                        startRequestCheckpoint = DateTime.Now;
-                        CurrentZaloRequestCount = 1;
+                        CurrentZaloRequestCount++;
                     }
                     else
                     {
-                        // If the window has aged past 55 seconds with budget to spare, a fresh
-                        // window starts with this request counted as 1.
-                        if (startRequestCheckpoint.AddSeconds(55) < DateTime.Now && CurrentZaloRequestCount < maxRequestPerMinute)
+                        // When the budget is used up, the calling thread blocks, whether it is a send
+                        // task or a template fetch. The other callers wait on the lock meanwhile, so the
+                        // wait is not interrupted.
+                        if (CurrentZaloRequestCount >= maxRequestPerMinute)
                         {
+                            MainForm.Instance.Log("Đã vượt quá 4000 request api trong 1 phút. đang đợi 1 phút ...");
+                            Task.Delay(61 * 1000).Wait();
                             startRequestCheckpoint = DateTime.Now;
                             CurrentZaloRequestCount = 1;
                         }
-                    }
+                        else
+                        {
+                            // If the window has aged past 55 seconds with budget to spare, a fresh
+                            // window starts with this request counted as 1.
+                            if (startRequestCheckpoint.AddSeconds(55) < DateTime.Now && CurrentZaloRequestCount < maxRequestPerMinute)
+                            {
+                                startRequestCheckpoint = DateTime.Now;
+                                CurrentZaloRequestCount = 1;
+                            }
+                        }
 
+                    }
                 }
             }
 
@@ -783,9 +809,9 @@ namespace ZaloNotificationManager.SendMessager
             List<ZaloTemplateParam> tempParams = BuildTemplateParam(param);
             tempParams.ForEach(item =>
             {
-                 // Names and values are inserted as they are, without JSON escaping. The result is
-                 // the body of the template_data object, for example "a": "b","c": "d".
-                 result.Add($"\"{item.name}\": \"{item.value}\"");
+                 // Names and values are written as escaped JSON strings. The result is the body of
+                 // the template_data object, for example "a": "b","c": "d".
+                 result.Add($"{JsonConvert.ToString(item.name)}: {JsonConvert.ToString(item.value)}");
             });
             return string.Join(",", result);
         }
