@@ -4,8 +4,8 @@
 set -e
 cd "$(dirname "$0")"
 sh tests/install.sh
-dotnet build 002_ZaloNotificationManager -c Release -v q -nologo -clp:ErrorsOnly
-out=002_ZaloNotificationManager/bin/Release/net48
+dotnet build ZaloNotificationManager -c Release -v q -nologo -clp:ErrorsOnly
+out=ZaloNotificationManager/bin/Release/net48
 port=${ZALO_API_PORT:-5851}
 url=http://127.0.0.1:$port
 cat > "$out/ZaloApi.local.config" <<CONFIG
