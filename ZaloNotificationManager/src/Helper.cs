@@ -145,7 +145,7 @@ namespace ZaloNotificationManager
                 {
                     { "access_token", zaloAccount.AccessToken }
                 };
-                ZaloTemplateResult zaloTemplateResult = JsonConvert.DeserializeObject<ZaloTemplateResult>(GetFromUrl(Config.BusinessOpenApiUrl, "template/all", string.Join("&", param), headers));
+                ZaloTemplateResult zaloTemplateResult = JsonConvert.DeserializeObject<ZaloTemplateResult>(GetFromUrl(Config.BusinessOpenApiUrl, Config.Zalo_get_templates_Url, string.Join("&", param), headers));
                 if (zaloTemplateResult != null && zaloTemplateResult.error == 0 && zaloTemplateResult.data != null)
                 {
                     var result = zaloTemplateResult.data;
@@ -313,9 +313,9 @@ namespace ZaloNotificationManager
                     MainForm.Instance.Log($"{accName} lấy token mới lỗi {result.StatusCode}");
                 }
             }
-            catch (Exception ex2)
+            catch (Exception ex)
             {
-                MainForm.Instance.Log(accName + " lấy token mới lỗi " + ex2.Message);
+                MainForm.Instance.Log(accName + " lấy token mới lỗi " + ex.Message);
             }
             return null;
         }
@@ -334,7 +334,7 @@ namespace ZaloNotificationManager
                 {
                     { "access_token", zaloAccount.AccessToken }
                 };
-                ZaloTemplateInfoResult zaloTemplateInfoResult = JsonConvert.DeserializeObject<ZaloTemplateInfoResult>(GetFromUrl(Config.BusinessOpenApiUrl, "template/info/v2", string.Join("&", param), headers));
+                ZaloTemplateInfoResult zaloTemplateInfoResult = JsonConvert.DeserializeObject<ZaloTemplateInfoResult>(GetFromUrl(Config.BusinessOpenApiUrl, Config.Zalo_get_template_info, string.Join("&", param), headers));
                 if (zaloTemplateInfoResult != null && zaloTemplateInfoResult.error == 0 && zaloTemplateInfoResult.data != null)
                 {
                     return zaloTemplateInfoResult.data;
@@ -364,7 +364,7 @@ namespace ZaloNotificationManager
                 {
                     { "access_token", zaloAccount.AccessToken }
                 };
-                ZaloTemplateSampleDataResult zaloTemplateSampleDataResult = JsonConvert.DeserializeObject<ZaloTemplateSampleDataResult>(GetFromUrl(Config.BusinessOpenApiUrl, "template/sample-data", string.Join("&", param), headers));
+                ZaloTemplateSampleDataResult zaloTemplateSampleDataResult = JsonConvert.DeserializeObject<ZaloTemplateSampleDataResult>(GetFromUrl(Config.BusinessOpenApiUrl, Config.Zalo_get_template_sample_data, string.Join("&", param), headers));
                 if (zaloTemplateSampleDataResult != null && zaloTemplateSampleDataResult.error == 0 && zaloTemplateSampleDataResult.data != null)
                 {
                     return zaloTemplateSampleDataResult.data;
@@ -486,12 +486,12 @@ namespace ZaloNotificationManager
                 // pieces. They are skipped here.
                 if (!string.IsNullOrWhiteSpace(variable))
                 {
-                    Regex regex = new Regex("<name>(.*?)</name>");
+                    Regex nameRegex = new Regex("<name>(.*?)</name>");
                     // A missing tag gives an empty string, not null. A name repeated across
                     // entries keeps its last value.
-                    string key = regex.Match(variable).Groups[1].Value;
-                    Regex regex2 = new Regex("<value>(.*?)</value>");
-                    string value = regex2.Match(variable).Groups[1].Value;
+                    string key = nameRegex.Match(variable).Groups[1].Value;
+                    Regex valueRegex = new Regex("<value>(.*?)</value>");
+                    string value = valueRegex.Match(variable).Groups[1].Value;
                     dic[key] = value;
                 }
             });
@@ -551,7 +551,7 @@ namespace ZaloNotificationManager
                 {
                     name = item.name.Replace("<", "").Replace(">", "");
                     value = ML.Common.std.ToStr(item.value, "").Replace("<", "").Replace(">", "");
-                    listVar.Add(string.Format("<var><name>{0}</name><value>{1}</value></var>", name, value));
+                    listVar.Add(string.Format(Config.DataFormat, name, value));
                 }
             });
             return string.Join(Environment.NewLine, listVar);
@@ -577,24 +577,22 @@ namespace ZaloNotificationManager
             {
                 if (!string.IsNullOrWhiteSpace(variable))
                 {
-                    List<string> list2 = (from x in variable.Split(new string[]
+                    List<string> names = variable.Split(new string[]
                     {
                         "<name>",
                         "</name>"
-                    }, StringSplitOptions.RemoveEmptyEntries)
-                                          select x).ToList();
-                    List<string> list3 = (from x in variable.Split(new string[]
+                    }, StringSplitOptions.RemoveEmptyEntries).ToList();
+                    List<string> values = variable.Split(new string[]
                     {
                         "<value>",
                         "</value>"
-                    }, StringSplitOptions.RemoveEmptyEntries)
-                                          select x).ToList();
+                    }, StringSplitOptions.RemoveEmptyEntries).ToList();
                     // With an empty value such as <value></value>, RemoveEmptyEntries leaves one
                     // piece. The count is then 1, and the value becomes an empty string.
                     ZaloTemplateParam item = new ZaloTemplateParam
                     {
-                        name = list2[0],
-                        value = ((list3.Count <= 1) ? string.Empty : list3[1])
+                        name = names[0],
+                        value = values.Count <= 1 ? string.Empty : values[1]
                     };
                     list.Add(item);
                 }
@@ -609,32 +607,32 @@ namespace ZaloNotificationManager
         /// </summary>
         public static bool IsVC2015Installed()
         {
-            string text = "SOFTWARE\\Classes\\Installer\\Dependencies";
-            using (RegistryKey registryKey = Registry.LocalMachine.OpenSubKey(text))
+            string dependenciesPath = "SOFTWARE\\Classes\\Installer\\Dependencies";
+            using (RegistryKey dependenciesKey = Registry.LocalMachine.OpenSubKey(dependenciesPath))
             {
-                if (registryKey == null)
+                if (dependenciesKey == null)
                 {
                     return false;
                 }
-                foreach (string item in from n in registryKey.GetSubKeyNames()
+                foreach (string item in from n in dependenciesKey.GetSubKeyNames()
                                          where !n.ToLower().Contains("dotnet") && !n.ToLower().Contains("microsoft")
                                          select n)
                 {
-                    using (RegistryKey registryKey2 = Registry.LocalMachine.OpenSubKey(text + "\\" + item))
+                    using (RegistryKey dependencyKey = Registry.LocalMachine.OpenSubKey(dependenciesPath + "\\" + item))
                     {
-                        string text2 = registryKey2.GetValue("DisplayName")?.ToString();
-                        if (string.IsNullOrEmpty(text2))
+                        string displayName = dependencyKey.GetValue("DisplayName")?.ToString();
+                        if (string.IsNullOrEmpty(displayName))
                         {
                             continue;
                         }
                         if (Environment.Is64BitOperatingSystem)
                         {
-                            if (Regex.IsMatch(text2, "C\\+\\+ 2015.*\\((x64|x86)\\)"))
+                            if (Regex.IsMatch(displayName, "C\\+\\+ 2015.*\\((x64|x86)\\)"))
                             {
                                 return true;
                             }
                         }
-                        else if (Regex.IsMatch(text2, "C\\+\\+ 2015.*\\(x86\\)"))
+                        else if (Regex.IsMatch(displayName, "C\\+\\+ 2015.*\\(x86\\)"))
                         {
                             return true;
                         }
