@@ -10,7 +10,6 @@ using System.Net;
 using System.Net.Http;
 using System.Text;
 using System.Threading.Tasks;
-using ZaloNotificationManager;
 using NLog;
 
 namespace ZaloNotificationManager.SendMessager
@@ -48,7 +47,7 @@ namespace ZaloNotificationManager.SendMessager
             {
                 List<SendMessageHistory> results = SendMessageHistoryDataProvider.Filter(new SendMessageHistoryFilter()
                 {
-                    Status = "Chưa thực hiện",
+                    Status = SendMessageHistoryStatus.NotPerform,
                     AccountId = Account.Id
                 }).ToList();
                 List<SendMessageHistory> executingResults = new List<SendMessageHistory>();
@@ -59,7 +58,7 @@ namespace ZaloNotificationManager.SendMessager
                         // The status is switched to "Đang thực hiện" and saved before sending, so
                         // the next poll does not select the same history again while it is being
                         // sent.
-                        item.Status = "Đang thực hiện";
+                        item.Status = SendMessageHistoryStatus.Running;
                         Helper.UpdateSendMessageHistory(item);
                         executingResults.Add(item);
                     }
@@ -94,8 +93,7 @@ namespace ZaloNotificationManager.SendMessager
                 HttpResponseMessage response = client.GetAsync(path + "?" + param).Result;
                 if (response.IsSuccessStatusCode)
                 {
-                    string result = response.Content.ReadAsStringAsync().Result;
-                    return result;
+                    return response.Content.ReadAsStringAsync().Result;
                 }
                 // A non-success status returns an empty string, which Json.NET deserializes to
                 // null. Callers treat that as a failure.
@@ -123,7 +121,7 @@ namespace ZaloNotificationManager.SendMessager
                     { "access_token", zaloAccount.AccessToken }
                 };
                 // The token is sent both in the query string and as an access_token header.
-                string result = GetFromUrl(Config.BusinessOpenApiUrl, "template/info/v2", string.Join("&", param), headers);
+                string result = GetFromUrl(Config.BusinessOpenApiUrl, Config.Zalo_get_template_info, string.Join("&", param), headers);
                 ZaloTemplateInfoResult templateInfoResult = JsonConvert.DeserializeObject<ZaloTemplateInfoResult>(result);
                 if (templateInfoResult != null && templateInfoResult.error == 0 && templateInfoResult.data != null)
                 {
@@ -154,7 +152,7 @@ namespace ZaloNotificationManager.SendMessager
                 {
                     { "access_token", zaloAccount.AccessToken }
                 };
-                string result = GetFromUrl(Config.BusinessOpenApiUrl, "template/sample-data", string.Join("&", param), headers);
+                string result = GetFromUrl(Config.BusinessOpenApiUrl, Config.Zalo_get_template_sample_data, string.Join("&", param), headers);
                 ZaloTemplateSampleDataResult sampleData = JsonConvert.DeserializeObject<ZaloTemplateSampleDataResult>(result);
                 if (sampleData != null && sampleData.error == 0 && sampleData.data != null)
                 {
@@ -200,7 +198,7 @@ namespace ZaloNotificationManager.SendMessager
                     {
                         { "access_token", zaloAccount.AccessToken }
                     };
-                    string result = GetFromUrl(Config.BusinessOpenApiUrl, "template/all", string.Join("&", param), headers);
+                    string result = GetFromUrl(Config.BusinessOpenApiUrl, Config.Zalo_get_templates_Url, string.Join("&", param), headers);
                     ZaloTemplateResult templateResult = JsonConvert.DeserializeObject<ZaloTemplateResult>(result);
                     if (templateResult != null && templateResult.error == 0 && templateResult.data != null)
                     {
@@ -232,7 +230,7 @@ namespace ZaloNotificationManager.SendMessager
                                     // Sample data is stored as indented JSON text for display.
                                     template.SampleData = JsonConvert.SerializeObject(sampleData, Formatting.Indented);
                                 }
-                            })}.ToArray());
+                            })});
                         });
                         // Templates are returned even if their individual info or sample-data
                         // calls failed.
@@ -510,8 +508,7 @@ namespace ZaloNotificationManager.SendMessager
                 HttpResponseMessage response = client.PostAsync(path, contentToPost).Result;
                 if (response.IsSuccessStatusCode)
                 {
-                    string result = response.Content.ReadAsStringAsync().Result;
-                    return result;
+                    return response.Content.ReadAsStringAsync().Result;
                 }
                 return string.Empty;
             }
@@ -588,7 +585,7 @@ namespace ZaloNotificationManager.SendMessager
                 List<SendMessageHistoryDetail> sendMessageHistoryDetails = GetSendMessageHistoryDetails(sendMessageHistoryId);
                 // Only details still marked "Chưa gửi" are sent, so a rerun of the same history
                 // does not resend numbers that were already handled.
-                sendMessageHistoryDetails = sendMessageHistoryDetails.Where(i => i.SendStatus == "Chưa gửi").ToList();
+                sendMessageHistoryDetails = sendMessageHistoryDetails.Where(i => i.SendStatus == SendMessageStatus.NotSend).ToList();
                 // Pending details are sent in batches of 50. Each batch must fully complete before
                 // the next one starts, and a one-second pause follows each batch to spread the
                 // load against the request limit.
@@ -619,21 +616,21 @@ namespace ZaloNotificationManager.SendMessager
                                         // An empty or failed HTTP reply deserializes to null and is
                                         // handled in the first branch. A thrown exception comes back
                                         // as error -1 and is handled in the second.
-                                        ZaloSendMessageResult result = JsonConvert.DeserializeObject<ZaloSendMessageResult>(PostToUrl(Config.BusinessOpenApiUrl, "message/template?access_token=" + zaloAccount.AccessToken, postData, headers));
+                                        ZaloSendMessageResult result = JsonConvert.DeserializeObject<ZaloSendMessageResult>(PostToUrl(Config.BusinessOpenApiUrl, Config.Zalo_SendMessage_Url + "?access_token=" + zaloAccount.AccessToken, postData, headers));
                                         if (result == null)
                                         {
-                                            detail.SendStatus = "Gửi lỗi";
+                                            detail.SendStatus = SendMessageStatus.SendError;
                                             MainForm.Instance.Log("Đã gửi tin nhắn đến liên lạc " + detail.PhoneNumber + ". Thông báo từ zalo: " + detail.Result);
                                         }
                                         else if (result.error != 0)
                                         {
-                                            detail.SendStatus = "Gửi lỗi";
+                                            detail.SendStatus = SendMessageStatus.SendError;
                                             detail.Result = result.message + ". Code " + result.error;
                                             MainForm.Instance.Log("Đã gửi tin nhắn đến liên lạc " + detail.PhoneNumber + ". Thông báo từ zalo: " + detail.Result);
                                         }
                                         else
                                         {
-                                            detail.SendStatus = "Đã gửi";
+                                            detail.SendStatus = SendMessageStatus.Sent;
                                             detail.MessageId = result.data.msg_id;
                                             detail.sent_time = result.data.sent_time;
                                             MainForm.Instance.Log("Đã gửi tin nhắn đến liên lạc " + detail.PhoneNumber);
@@ -643,7 +640,7 @@ namespace ZaloNotificationManager.SendMessager
                                     {
                                         // A failure before or while reading the reply leaves the
                                         // detail as a send error.
-                                        detail.SendStatus = "Gửi lỗi";
+                                        detail.SendStatus = SendMessageStatus.SendError;
                                         detail.Result = ex.Message;
                                         MainForm.Instance.Log(ex);
                                     }
@@ -663,7 +660,7 @@ namespace ZaloNotificationManager.SendMessager
                 {
                     // Nothing was sent, so the history goes back to "Chưa thực hiện" and a later
                     // poll sends it once the token is valid again.
-                    sendMessageHistory.Status = "Chưa thực hiện";
+                    sendMessageHistory.Status = SendMessageHistoryStatus.NotPerform;
                     UpdateSendMessageHistory(sendMessageHistory);
                     MainForm.Instance.Log(zaloAccount.AccountName + " Token không hợp lệ vui lòng thử lại sau.");
                     return;
@@ -677,7 +674,7 @@ namespace ZaloNotificationManager.SendMessager
                 // Detail rows are saved before the parent status changes to "Đã thực hiện". The UI
                 // list is reloaded only after both are stored.
                 UpdateSendMessageHistoryDetails(sendMessageHistoryDetails);
-                sendMessageHistory.Status = "Đã thực hiện";
+                sendMessageHistory.Status = SendMessageHistoryStatus.Finished;
                 UpdateSendMessageHistory(sendMessageHistory);
                 MainForm.Instance.LoadSendMessageHistory(zaloAccount.Id);
             }
