@@ -63,17 +63,17 @@ namespace ZaloNotificationManager
                     // The counts use a second filter with no PageIndex or PageSize set, so they
                     // cover the whole campaign and not just the current page. The status strings
                     // must match the stored SendStatus values exactly.
-                    var filter2 = new SendMessageHistoryDetailFilter { HistoryId = History.Id.ToString(), SendStatus = "Đã gửi" };
-                    int countSent = provider.Filter(filter2).Count();
-                    filter2.SendStatus = "Chưa gửi";
-                    int countNotSend = provider.Filter(filter2).Count();
-                    filter2.SendStatus = "Gửi lỗi";
-                    int countSendError = provider.Filter(filter2).Count();
+                    var countFilter = new SendMessageHistoryDetailFilter { HistoryId = History.Id.ToString(), SendStatus = SendMessageStatus.Sent };
+                    int countSent = provider.Filter(countFilter).Count();
+                    countFilter.SendStatus = SendMessageStatus.NotSend;
+                    int countNotSend = provider.Filter(countFilter).Count();
+                    countFilter.SendStatus = SendMessageStatus.SendError;
+                    int countSendError = provider.Filter(countFilter).Count();
                     // Seen is counted only among sent rows: SendStatus is reset to sent and
                     // MessageStatus "1" is added on top. So countSeen can never exceed countSent.
-                    filter2.SendStatus = "Đã gửi";
-                    filter2.MessageStatus = "1";
-                    int countSeen = provider.Filter(filter2).Count();
+                    countFilter.SendStatus = SendMessageStatus.Sent;
+                    countFilter.MessageStatus = "1";
+                    int countSeen = provider.Filter(countFilter).Count();
 
                     // Labels belong to the UI thread; this block runs on a pool thread started by
                     // Task.Factory.StartNew.
@@ -121,7 +121,7 @@ namespace ZaloNotificationManager
                 var filter = new SendMessageHistoryDetailFilter
                 {
                     HistoryId = History.Id.ToString(),
-                    SendStatus = "Chưa gửi"
+                    SendStatus = SendMessageStatus.NotSend
                 };
                 // The query runs without paging, so an export always covers all matching rows, not
                 // the page on screen.
@@ -140,7 +140,6 @@ namespace ZaloNotificationManager
                 // before each item is written.
                 var rowIndex = 1;
                 var colIndex = 1;
-                colIndex = 1;
                 workSheet.Cells[rowIndex, colIndex].Value = "Số điện thoại";
                 colIndex++;
                 workSheet.Cells[rowIndex, colIndex].Value = "Template";
@@ -198,7 +197,7 @@ namespace ZaloNotificationManager
                 var filter = new SendMessageHistoryDetailFilter
                 {
                     HistoryId = History.Id.ToString(),
-                    SendStatus = "Gửi lỗi"
+                    SendStatus = SendMessageStatus.SendError
                 };
                 var data = provider.Filter(filter).ToList();
                 if (data == null || data.Count == 0)
@@ -211,7 +210,6 @@ namespace ZaloNotificationManager
                 var workSheet = excel.Workbook.Worksheets.Add("Gửi lỗi");
                 var rowIndex = 1;
                 var colIndex = 1;
-                colIndex = 1;
                 workSheet.Cells[rowIndex, colIndex].Value = "Số điện thoại";
                 colIndex++;
                 workSheet.Cells[rowIndex, colIndex].Value = "Template";
@@ -264,7 +262,7 @@ namespace ZaloNotificationManager
                 var filter = new SendMessageHistoryDetailFilter
                 {
                     HistoryId = History.Id.ToString(),
-                    SendStatus = "Đã gửi"
+                    SendStatus = SendMessageStatus.Sent
                 };
                 var data = provider.Filter(filter).ToList();
                 if (data == null || data.Count == 0)
@@ -277,7 +275,6 @@ namespace ZaloNotificationManager
                 var workSheet = excel.Workbook.Worksheets.Add("Đã gửi");
                 var rowIndex = 1;
                 var colIndex = 1;
-                colIndex = 1;
                 workSheet.Cells[rowIndex, colIndex].Value = "Số điện thoại";
                 colIndex++;
                 workSheet.Cells[rowIndex, colIndex].Value = "Template";
@@ -367,7 +364,7 @@ namespace ZaloNotificationManager
                 var filter = new SendMessageHistoryDetailFilter
                 {
                     HistoryId = History.Id.ToString(),
-                    SendStatus = "Đã gửi",
+                    SendStatus = SendMessageStatus.Sent,
                     MessageStatus = "1"
                 };
                 var data = provider.Filter(filter).ToList();
@@ -381,7 +378,6 @@ namespace ZaloNotificationManager
                 var workSheet = excel.Workbook.Worksheets.Add("Đã xem");
                 var rowIndex = 1;
                 var colIndex = 1;
-                colIndex = 1;
                 workSheet.Cells[rowIndex, colIndex].Value = "Số điện thoại";
                 colIndex++;
                 workSheet.Cells[rowIndex, colIndex].Value = "Template";
@@ -472,7 +468,6 @@ namespace ZaloNotificationManager
                 var workSheet = excel.Workbook.Worksheets.Add("All");
                 var rowIndex = 1;
                 var colIndex = 1;
-                colIndex = 1;
                 workSheet.Cells[rowIndex, colIndex].Value = "Số điện thoại";
                 colIndex++;
                 workSheet.Cells[rowIndex, colIndex].Value = "Template";

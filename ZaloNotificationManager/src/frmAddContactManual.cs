@@ -114,7 +114,7 @@ namespace ZaloNotificationManager
                     {
                         this.InvokeIfNeeded(() =>
                         {
-                            template_name_lbl.Text = contactGroup.Name + "[" + template.templateName + "]"; ;
+                            template_name_lbl.Text = contactGroup.Name + "[" + template.templateName + "]";
                         });
                     }
                     SelectedTemplate = template;
@@ -252,7 +252,7 @@ namespace ZaloNotificationManager
                     // gives <var><name>otp</name><value>1234</value></var>. Angle brackets are
                     // removed from values, as GetParams does, so they cannot break the tags; a cell
                     // left empty yields an empty <value>.
-                    parameters.Add(string.Format("<var><name>{0}</name><value>{1}</value></var>", param_name, row.Cells[i].Value?.ToString().Replace("<", "").Replace(">", "")));
+                    parameters.Add(string.Format(Config.DataFormat, param_name, row.Cells[i].Value?.ToString().Replace("<", "").Replace(">", "")));
                 }
 
                 item.Params = string.Join(Environment.NewLine, parameters);
