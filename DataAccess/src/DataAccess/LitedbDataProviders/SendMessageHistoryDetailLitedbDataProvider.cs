@@ -44,14 +44,14 @@ namespace DataAccess.LitedbDataProviders
                 throw;
             }
         }
-        public void DeleteMany(IEnumerable<SendMessageHistoryDetail> Ids)
+        public void DeleteMany(IEnumerable<SendMessageHistoryDetail> items)
         {
             try
             {
                 var _collection = GetDatabase().GetCollection<SendMessageHistoryDetail>(CollectionName);
                 // Only the Id of each entity is read. An empty sequence builds an empty In list,
                 // which matches and deletes nothing.
-                var values = Ids.Select(obj => new BsonValue(obj.Id)).ToArray();
+                var values = items.Select(obj => new BsonValue(obj.Id)).ToArray();
                 var condition = Query.In("_id", new BsonArray(values));
                 _collection.DeleteMany(condition);
             }

@@ -28,14 +28,14 @@ namespace DataAccess.LitedbDataProviders
             }
         }
 
-        public void DeleteMany(IEnumerable<SendMessageHistory> Ids)
+        public void DeleteMany(IEnumerable<SendMessageHistory> items)
         {
             try
             {
-                var _collectionDetail = GetDatabase().GetCollection<SendMessageHistoryDetail>(CollectionName);
-                var values = Ids.Select(obj => new BsonValue(obj.Id)).ToArray();
+                var _collection = GetDatabase().GetCollection<SendMessageHistory>(CollectionName);
+                var values = items.Select(obj => new BsonValue(obj.Id)).ToArray();
                 var condition = Query.In("_id", new BsonArray(values));
-                _collectionDetail.DeleteMany(condition);
+                _collection.DeleteMany(condition);
             }
             catch
             {
@@ -50,7 +50,7 @@ namespace DataAccess.LitedbDataProviders
         {
             try
             {
-                IEnumerable<SendMessageHistory> reponse = null;
+                IEnumerable<SendMessageHistory> histories = null;
                 var database = GetDatabase();
                 var _collection = database.GetCollection<SendMessageHistory>(CollectionName);
                 var _collectionDetail = database.GetCollection<SendMessageHistoryDetail>(CollectionNames.SendMessageHistoryDetail);
@@ -93,33 +93,33 @@ namespace DataAccess.LitedbDataProviders
 
                 if (query != null)
                 {
-                    reponse = _collection.Find(query,
+                    histories = _collection.Find(query,
                         skip: skip, limit: limit).ToList();
                 }
                 else
                 {
-                    reponse = _collection.Find(Query.All(), skip: skip, limit: limit).ToList();
+                    histories = _collection.Find(Query.All(), skip: skip, limit: limit).ToList();
                 }
 
                 // Only a non-empty page gets summaries. An empty page comes back as the empty list
                 // from ToList.
-                if (reponse != null && reponse.Any())
+                if (histories != null && histories.Any())
                 {
                     // One In query fetches the details of every run on the page, keyed by the run
                     // Id as a string. GroupJoin keeps the order of the runs and keeps runs that
                     // have no details, which show 0/0. For example, 10 details with 7 whose
                     // SendStatus equals the sent label give "…7/10".
-                    return reponse.GroupJoin(_collectionDetail.Find(
-                  Query.In("HistoryId", new BsonArray(reponse.Select(l => new BsonValue(l.Id.ToString())))), 0, int.MaxValue),
+                    return histories.GroupJoin(_collectionDetail.Find(
+                  Query.In("HistoryId", new BsonArray(histories.Select(l => new BsonValue(l.Id.ToString())))), 0, int.MaxValue),
                 res => res.Id.ToString(),
                       detail => detail.HistoryId,
-                      (r, doc2Group) => new SendMessageHistory(r)
+                      (r, details) => new SendMessageHistory(r)
                       {
-                          MessageStatus = "Thành công: " + doc2Group.Where(x => x.SendStatus == "Đã gửi").Count().ToString() + "/" +
-                                              doc2Group.Count().ToString()
+                          MessageStatus = "Thành công: " + details.Where(x => x.SendStatus == SendMessageStatus.Sent).Count().ToString() + "/" +
+                                              details.Count().ToString()
                       }).ToList();
                 }
-                return reponse;
+                return histories;
 
 
             }

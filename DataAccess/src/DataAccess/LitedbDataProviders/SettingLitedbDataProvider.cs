@@ -21,7 +21,7 @@ namespace DataAccess.LitedbDataProviders
             throw new NotImplementedException();
         }
 
-        public void DeleteMany(IEnumerable<Setting> Ids)
+        public void DeleteMany(IEnumerable<Setting> items)
         {
             throw new NotImplementedException();
         }

@@ -31,7 +31,7 @@ namespace DataAccess.LitedbDataProviders
             }
         }
 
-        public void DeleteMany(IEnumerable<ZaloAccount> Ids)
+        public void DeleteMany(IEnumerable<ZaloAccount> items)
         {
             throw new System.NotImplementedException();
         }

@@ -17,16 +17,16 @@ namespace DataAccess.LitedbDataProviders
         /// <summary>
         /// Deletes by the Id of each passed group; no other field is read.
         /// </summary>
-        public void DeleteMany(IEnumerable<ZaloContactGroup> Ids)
+        public void DeleteMany(IEnumerable<ZaloContactGroup> items)
         {
             try
             {
-                var result = GetDatabase().GetCollection<ZaloContactGroup>(CollectionName);
+                var _collection = GetDatabase().GetCollection<ZaloContactGroup>(CollectionName);
 
-                var ids = Ids.Select(obj => new BsonValue(obj.Id)).ToArray();
+                var ids = items.Select(obj => new BsonValue(obj.Id)).ToArray();
                 var condition = Query.In("_id", new BsonArray(ids));
 
-                result.DeleteMany(condition);
+                _collection.DeleteMany(condition);
             }
             catch (Exception ex)
             {
@@ -38,8 +38,8 @@ namespace DataAccess.LitedbDataProviders
         {
             try
             {
-                var result = GetDatabase().GetCollection<ZaloContactGroup>(CollectionName);
-                return result.FindAll().ToList();
+                var _collection = GetDatabase().GetCollection<ZaloContactGroup>(CollectionName);
+                return _collection.FindAll().ToList();
             }
             catch (Exception ex)
             {

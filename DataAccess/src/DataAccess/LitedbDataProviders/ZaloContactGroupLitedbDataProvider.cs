@@ -93,7 +93,7 @@ namespace DataAccess.LitedbDataProviders
                         h => h.GroupId,
                         (r, g) => new ZaloContactGroup(r)
                         {
-                            HistoryStatus = "Đã thực hiện: " + g.Where(x=>x.Status== "Đã thực hiện").Count().ToString()+ "/" + g.Count().ToString()
+                            HistoryStatus = "Đã thực hiện: " + g.Where(x=>x.Status == SendMessageHistoryStatus.Finished).Count().ToString()+ "/" + g.Count().ToString()
                         }).ToList();
 
                 }
@@ -108,9 +108,9 @@ namespace DataAccess.LitedbDataProviders
                     h => h.GroupId,
                     (r, g) => new ZaloContactGroup(r)
                     {
-                        HistoryStatus = "Đã thực hiện: " + g.Where(x => x.Status =="Đã thực hiện").Count().ToString() + "Hệ thống tắt khi đang thực hiện: " + g.Where(x => x.Status == "Hệ thống tắt khi đang thực hiện").Count().ToString()
-                        + "Đang thực hiện: " + g.Where(x => x.Status == "Đang thực hiện").Count().ToString()
-                        + "Chưa thực hiện: " + g.Where(x => x.Status == "Chưa thực hiện").Count().ToString()
+                        HistoryStatus = "Đã thực hiện: " + g.Where(x => x.Status == SendMessageHistoryStatus.Finished).Count().ToString() + "Hệ thống tắt khi đang thực hiện: " + g.Where(x => x.Status == SendMessageHistoryStatus.SystemShutdown).Count().ToString()
+                        + "Đang thực hiện: " + g.Where(x => x.Status == SendMessageHistoryStatus.Running).Count().ToString()
+                        + "Chưa thực hiện: " + g.Where(x => x.Status == SendMessageHistoryStatus.NotPerform).Count().ToString()
                     }).ToList();
             }
             catch

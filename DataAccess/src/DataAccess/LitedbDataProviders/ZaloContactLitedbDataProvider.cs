@@ -15,14 +15,14 @@ namespace DataAccess.LitedbDataProviders
     /// </summary>
     public class ZaloContactLitedbDataProvider : BaseDataProvidercs<ZaloContact>, IZaloContactDataProvider
     {
-        public string CollectionName => CollectionNames.ZaloContact;
+        public override string CollectionName => CollectionNames.ZaloContact;
 
         public void Delete(ObjectId Id)
         {
             try
             {
-                var result = GetDatabase().GetCollection<ZaloContact>(CollectionName);
-                result.Delete(Id);
+                var _collection = GetDatabase().GetCollection<ZaloContact>(CollectionName);
+                _collection.Delete(Id);
             }
             catch (Exception ex)
             {
@@ -38,11 +38,11 @@ namespace DataAccess.LitedbDataProviders
         {
             try
             {
-                var result = GetDatabase().GetCollection<ZaloContact>(CollectionName);
+                var _collection = GetDatabase().GetCollection<ZaloContact>(CollectionName);
 
                 var condition = Query.EQ("GroupId", groupId.ToString());
 
-                result.DeleteMany(condition);
+                _collection.DeleteMany(condition);
             }
             catch (Exception ex)
             {
@@ -53,16 +53,16 @@ namespace DataAccess.LitedbDataProviders
         /// <summary>
         /// Deletes by the Id of each passed contact; no other field of the passed objects is read.
         /// </summary>
-        public void DeleteMany(IEnumerable<ZaloContact> Ids)
+        public void DeleteMany(IEnumerable<ZaloContact> items)
         {
             try
             {
-                var result = GetDatabase().GetCollection<ZaloContact>(CollectionName);
+                var _collection = GetDatabase().GetCollection<ZaloContact>(CollectionName);
 
-                var ids = Ids.Select(obj => new BsonValue(obj.Id)).ToArray();
+                var ids = items.Select(obj => new BsonValue(obj.Id)).ToArray();
                 var condition = Query.In("_id", new BsonArray(ids));
 
-                result.DeleteMany(condition);
+                _collection.DeleteMany(condition);
             }
             catch (Exception ex)
             {
@@ -124,20 +124,20 @@ namespace DataAccess.LitedbDataProviders
                     expression = conditions[0];
                 }
 
-                int page = 0;
-                int number = 0;
+                int skip = 0;
+                int limit = 0;
 
                 // PageIndex is 1-based. For example, PageSize 20 and PageIndex 3 skip 40 and take
                 // 20. The -1 defaults from FilterBase return every contact.
                 if (filter.PageSize > 0 && filter.PageIndex > 0)
                 {
-                    page = filter.PageSize * (filter.PageIndex - 1);
-                    number = filter.PageSize;
+                    skip = filter.PageSize * (filter.PageIndex - 1);
+                    limit = filter.PageSize;
                 }
                 else
                 {
-                    page = 0;
-                    number = int.MaxValue;
+                    skip = 0;
+                    limit = int.MaxValue;
                 }
 
                 // Histories are looked up only when GroupId is not null. Without it no history ids
@@ -150,11 +150,11 @@ namespace DataAccess.LitedbDataProviders
 
                 if (expression != null)
                 {
-                    zaloContacts = contactCollection.Find(expression, page, number).ToList(); 
+                    zaloContacts = contactCollection.Find(expression, skip, limit).ToList(); 
                 }
                 else
                 {
-                    zaloContacts = contactCollection.Find(Query.All(), page, number).ToList();
+                    zaloContacts = contactCollection.Find(Query.All(), skip, limit).ToList();
                 }
 
                 // Paging runs in the query before the status filter, so a page can hold fewer than
@@ -162,7 +162,7 @@ namespace DataAccess.LitedbDataProviders
                 return zaloContacts
                         .GroupJoin(historyDetailCollection.Find(Query.In("HistoryId", histories.Select(l => new BsonValue(l.Id.ToString())).ToArray())), r => r.Id.ToString(), h => h.ContactId, (r, g) => new { r, g })
                         .Where(g => whereCondition(g.g, filter.FilterStatus))
-                        .Select(g => new ZaloContact(g.r) { StatusSumary = "Đã gửi: " + g.g.Where(x => x.SendStatus == "Đã gửi").Count() + "/" + g.g.Count()
+                        .Select(g => new ZaloContact(g.r) { StatusSumary = "Đã gửi: " + g.g.Where(x => x.SendStatus == SendMessageStatus.Sent).Count() + "/" + g.g.Count()
                         }).ToList();
             }
             catch (Exception ex)
@@ -190,9 +190,9 @@ namespace DataAccess.LitedbDataProviders
                 case 4: //gửi nhiều lần
                     return g.Count() > 1;
                 case 5: // gửi lỗi 1 lần
-                    return g.Where(x => x.MessageStatus == "Gửi lỗi").Count() == 1;
+                    return g.Where(x => x.MessageStatus == SendMessageStatus.SendError).Count() == 1;
                 case 6: // gửi lỗi nhiều lần
-                    return g.Where(x => x.MessageStatus == "Gửi lỗi").Count() > 1;
+                    return g.Where(x => x.MessageStatus == SendMessageStatus.SendError).Count() > 1;
                 default: return true;
             }
         }
@@ -201,8 +201,8 @@ namespace DataAccess.LitedbDataProviders
         {
             try
             {
-                var result = GetDatabase().GetCollection<ZaloContact>(CollectionName);
-                return result.FindById(Id);
+                var _collection = GetDatabase().GetCollection<ZaloContact>(CollectionName);
+                return _collection.FindById(Id);
             }
             catch (Exception ex)
             {
@@ -214,8 +214,8 @@ namespace DataAccess.LitedbDataProviders
         {
             try
             {
-                var result = GetDatabase().GetCollection<ZaloContact>(CollectionName);
-                return result.FindAll().ToList();
+                var _collection = GetDatabase().GetCollection<ZaloContact>(CollectionName);
+                return _collection.FindAll().ToList();
             }
             catch (Exception ex)
             {
@@ -230,12 +230,12 @@ namespace DataAccess.LitedbDataProviders
         {
             try
             {
-                var result = GetDatabase().GetCollection<ZaloContact>(CollectionName);
+                var _collection = GetDatabase().GetCollection<ZaloContact>(CollectionName);
 
                 var ids = groups.Select(obj => new BsonValue(obj.AccountId)).ToArray();
                 var condition = Query.In("AccountId", new BsonArray(ids));
 
-                return result.Find(condition).ToList();
+                return _collection.Find(condition).ToList();
             }
             catch (Exception ex)
             {
@@ -250,9 +250,9 @@ namespace DataAccess.LitedbDataProviders
         {
             try
             {
-                var result = GetDatabase().GetCollection<ZaloContact>(CollectionName);
+                var _collection = GetDatabase().GetCollection<ZaloContact>(CollectionName);
 
-                result.Insert(requset);
+                _collection.Insert(requset);
 
                 return requset;
             }
@@ -266,9 +266,9 @@ namespace DataAccess.LitedbDataProviders
         {
             try
             {
-                var result = GetDatabase().GetCollection<ZaloContact>(CollectionName);
+                var _collection = GetDatabase().GetCollection<ZaloContact>(CollectionName);
 
-                result.Insert(requset);
+                _collection.Insert(requset);
             }
             catch (Exception ex)
             {
@@ -280,9 +280,9 @@ namespace DataAccess.LitedbDataProviders
         {
             try
             {
-                var result = GetDatabase().GetCollection<ZaloContact>(CollectionName);
+                var _collection = GetDatabase().GetCollection<ZaloContact>(CollectionName);
 
-                result.Update(requset);
+                _collection.Update(requset);
             }
             catch (Exception ex)
             {

@@ -15,7 +15,7 @@ namespace Top.Facebook.Data.Base
         T FindById(ObjectId Id);
         void Update(T requset);
         void Delete(ObjectId Id);
-        void DeleteMany(IEnumerable<T> Ids);
+        void DeleteMany(IEnumerable<T> items);
 
         string CollectionName { get; }
     }
