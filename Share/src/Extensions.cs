@@ -46,7 +46,7 @@ namespace Share
             {
                 try
                 {
-                    target.Invoke((Delegate)action);
+                    target.Invoke(action);
                 }
                 catch
                 {

@@ -266,8 +266,8 @@ namespace ZaloNotificationManager
                 client.BaseAddress = new Uri(Config.OpenApiUrl);
                 string requestUri = "/v2.0/oa/getoa";
                 client.DefaultRequestHeaders.Add("access_token", zaloAccount.AccessToken);
-                string stringAsync = ML.Common.std.ToStr(client.GetAsync(requestUri).Result.Content.ReadAsStringAsync().Result, "");
-                return JsonConvert.DeserializeObject<OAInfo>(stringAsync);
+                string responseBody = ML.Common.std.ToStr(client.GetAsync(requestUri).Result.Content.ReadAsStringAsync().Result, "");
+                return JsonConvert.DeserializeObject<OAInfo>(responseBody);
             }
             catch (Exception ex)
             {
@@ -300,8 +300,8 @@ namespace ZaloNotificationManager
                 HttpResponseMessage result = httpClient.PostAsync(requestUri, content).Result;
                 if (result.StatusCode == HttpStatusCode.OK)
                 {
-                    string stringAsync = ML.Common.std.ToStr(result.Content.ReadAsStringAsync().Result, "");
-                    RefreshTokenResult refreshTokenResult = JsonConvert.DeserializeObject<RefreshTokenResult>(stringAsync);
+                    string responseBody = ML.Common.std.ToStr(result.Content.ReadAsStringAsync().Result, "");
+                    RefreshTokenResult refreshTokenResult = JsonConvert.DeserializeObject<RefreshTokenResult>(responseBody);
                     if (refreshTokenResult != null && !string.IsNullOrWhiteSpace(refreshTokenResult.access_token))
                     {
                         return refreshTokenResult;
