@@ -32,7 +32,7 @@ namespace AutoMarketing.UpdateHelpers
             if (!string.IsNullOrWhiteSpace(UpdateLink))
             {
                 updaterTimer = new DispatcherTimer { Interval = timeSpan };
-                updaterTimer.Tick += (b, c) => { AutoUpdater.Start(UpdateLink); };
+                updaterTimer.Tick += (sender, e) => { AutoUpdater.Start(UpdateLink); };
                 updaterTimer.Start();
             }
         }
